@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine's Animator (takes triggers by hash and remembers the last one).
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        /// <summary>The trigger set last, for the host to read.</summary>
+        public int LastTrigger { get; private set; }
+
+        /// <summary>32-bit FNV-1a over the name's characters.</summary>
+        public static int StringToHash(string name)
+        {
+            uint hash = 2166136261;
+            foreach (char c in name)
+            {
+                hash = unchecked((hash ^ c) * 16777619);
+            }
+            return unchecked((int)hash);
+        }
+
+        public void SetTrigger(int id)
+        {
+            LastTrigger = id;
+        }
+    }
+}

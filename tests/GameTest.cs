@@ -1,0 +1,53 @@
+// Base of the tests: a fresh player with the example's scenes and a data folder of its own.
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+        protected GameTest()
+        {
+            Scenes.Register();
+            Player.Reset();
+            Player.Out = null;
+            Player.PersistentDataPath = DataPath;
+        }
+
+        /// <summary>Loads a scene as the example does and runs its first frame.</summary>
+        protected static void Load(string scene)
+        {
+            Player.LoadScene(scene);
+            Player.Frame();
+        }
+
+        /// <summary>Runs the example's commands, one a line.</summary>
+        protected static void Do(params string[] commands)
+        {
+            foreach (string command in commands)
+            {
+                Commands.Run(command);
+            }
+        }
+
+        protected static T Find<T>(string name)
+        {
+            return Commands.Find(name).GetComponent<T>();
+        }
+
+        public void Dispose()
+        {
+            Player.Reset();
+            Player.PersistentDataPath = null;
+            Directory.Delete(DataPath, true);
+        }
+    }
+}
