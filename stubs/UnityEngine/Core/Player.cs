@@ -350,7 +350,10 @@ namespace UnityEngine.Hosting
             }
             foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>())
             {
-                Wake(b);
+                if (b.gameObject.activeInHierarchy)
+                {
+                    Wake(b);
+                }
             }
         }
 
