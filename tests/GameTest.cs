@@ -1,4 +1,4 @@
-// Base of the tests: a fresh player with the example's scenes and a data folder of its own.
+// Base of the tests: a fresh launch with the example's scenes and a data folder of its own.
 using System;
 using System.IO;
 using Example;
@@ -17,7 +17,7 @@ namespace Tests
         protected GameTest()
         {
             Scenes.Register();
-            Player.Reset();
+            Launch.Fresh();
             Player.Out = null;
             Player.PersistentDataPath = DataPath;
         }
@@ -47,7 +47,10 @@ namespace Tests
         {
             Player.Reset();
             Player.PersistentDataPath = null;
-            Directory.Delete(DataPath, true);
+            if (Directory.Exists(DataPath))
+            {
+                Directory.Delete(DataPath, true);
+            }
         }
     }
 }

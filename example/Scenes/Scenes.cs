@@ -1,4 +1,5 @@
 // The scene registry of the build: every scene the game loads by name, and the assets Resources serves.
+using DarkTonic.MasterAudio;
 using UnityEngine.Hosting;
 
 namespace Example
@@ -8,6 +9,10 @@ namespace Example
         public static void Register()
         {
             Player.RegisterScene("Camera", CameraScene.Build);
+            Player.RegisterResource("BuildConfigAsset", BuildConfig.Build);
+            Player.RegisterResource("Loader", LoaderPrefab.Build);
+            // Clip lengths (seconds) the sound device plays; other clips last one second.
+            MasterAudio.Lengths["btn_click"] = 0.2f;
         }
     }
 }

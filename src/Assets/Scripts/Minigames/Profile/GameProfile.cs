@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using Assets.Scripts.Minigames.GameProfile;
 
 namespace Assets.Scripts.Minigames.Profile
 {
