@@ -79,16 +79,17 @@ namespace Example
             return null;
         }
 
+        /// <summary>A Button (if interactable) or another click handler, e.g. a symbol button, on the object.</summary>
         private static void Click(string name)
         {
             GameObject go = Find(name);
-            Button button = go != null ? go.GetComponent<Button>() : null;
-            if (button == null || !button.IsActive() || !button.IsInteractable())
+            var handler = go != null ? go.GetComponent<IPointerClickHandler>() as Behaviour : null;
+            if (handler == null || !handler.isActiveAndEnabled || (handler is Button button && !button.IsInteractable()))
             {
                 Player.Print("Not clickable: " + name);
                 return;
             }
-            button.OnPointerClick(new PointerEventData(EventSystem.current));
+            ((IPointerClickHandler)handler).OnPointerClick(new PointerEventData(EventSystem.current));
         }
 
         private static void Pointer(string name, bool down)

@@ -9,6 +9,12 @@ namespace Example
         public static void Register()
         {
             Player.RegisterScene("Camera", CameraScene.Build);
+            foreach (int minigame in new[] { 1, 5, 6, 7, 8 })
+            {
+                Player.RegisterScene("Minigame" + minigame, () => MinigameAScene.Build(minigame));
+            }
+            // placeholder until the Menu scene lands
+            Player.RegisterScene("Menu", () => Kit.Camera());
             Player.RegisterResource("BuildConfigAsset", BuildConfig.Build);
             Player.RegisterResource("Loader", LoaderPrefab.Build);
             // Clip lengths (seconds) the sound device plays; other clips last one second.

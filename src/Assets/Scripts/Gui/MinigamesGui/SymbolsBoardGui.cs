@@ -9,7 +9,7 @@ namespace Assets.Scripts.Gui.MinigamesGui
 	    public void Start()
 	    {
 	        // MinigameId is 1-based; only these two level types hide the loader here.
-	        if(GameData.Instance.listlockedLevelInfo[_minigameController.MinigameId-1] == GameData.TYPE_LEVEL.SIMPLE ||
+	        if(GameData.Instance.listlockedLevelInfo[_minigameController.MinigameId-1] == GameData.TYPE_LEVEL.FREE ||
 	            GameData.Instance.listlockedLevelInfo[_minigameController.MinigameId-1] == GameData.TYPE_LEVEL.DEMO_FB_TWITTER_SYMBOLS)
 	        {
 	            Loader.Instance.HideLoading(null);

@@ -239,7 +239,7 @@ namespace Assets.Scripts.Minigames.MinigamesController
         {
             checkCurrentSymbolForNextTask();
             // Index is _minigameId - 1, so minigame ids are 1-based.
-            if (_currentSymbol != null && !_isStartedTask && GameData.Instance.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.OVERALL)
+            if (_currentSymbol != null && !_isStartedTask && GameData.Instance.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.FREE)
             {
                 yield return StartCoroutine(HideCurrentTask());
             }
@@ -321,7 +321,7 @@ namespace Assets.Scripts.Minigames.MinigamesController
         public virtual IEnumerator StartTaskForPreviousSymbol()
         {
             checkCurrentSymbolForPreviousTask();
-            if (_currentSymbol != null && !_isStartedTask && GameData.Instance.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.OVERALL)
+            if (_currentSymbol != null && !_isStartedTask && GameData.Instance.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.FREE)
             {
                 yield return StartCoroutine(HideCurrentTask());
             }

@@ -369,7 +369,7 @@ namespace Assets.Scripts.Minigames.MinigamesController
 			// The symbol is unloaded before the medal branch, so _currentSymbol must not be used
 			// after this point.
 			UnloadCurrentSymbol();
-            if(_currentMedal != MiniGameData.MEDAL.NONE && gameData.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.COMPLETE)
+            if(_currentMedal != MiniGameData.MEDAL.NONE && gameData.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.FREE)
             {
                 _medalScreen.Setup(_currentMedal);
 				_medalScreen.OnContinueClick.AddListener(OnMedalScreenContinueClick);

@@ -173,7 +173,7 @@ namespace Assets.Scripts.Minigames.SymbolsBoard
                 // _minigameId is one-based here; a value of 0 would index at -1 and throw.
                 if (GameData.Instance.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.DEMO_FB_TWITTER_SYMBOLS)
                 {                    
-                    if (GameData.Instance.listLockedSocialSymbol[_minigameId - 1].getTypeSymbol(indexSymb) == ExtraFeatureData.SYMBOL_TYPE.NORMAL)
+                    if (GameData.Instance.listLockedSocialSymbol[_minigameId - 1].getTypeSymbol(indexSymb) == LockedSocialSymbol.TYPE_SOCIAL_SYMBOL.OPEN)
                     {
                         buttonTypeA.SetLock(false);
                     }
