@@ -137,6 +137,7 @@ namespace Example
         private static BonusBank Bank(Transform canvas)
         {
             Image image = Kit.Ui<Image>("BonusBank", canvas, 560f, 400f, 150f, 150f);
+            image.sprite = Kit.Sprite("bank_empty");
             Text amount = Kit.Ui<Text>("Amount", image.transform, 0f, -100f, 150f, 50f);
             IList sprites = List(typeof(BonusBank), "FullnessSprite");
             foreach (BonusBank.Fullness fullness in Enum.GetValues(typeof(BonusBank.Fullness)))

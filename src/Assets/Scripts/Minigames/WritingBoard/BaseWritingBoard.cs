@@ -44,13 +44,16 @@ namespace Assets.Scripts.Minigames.WritingBoard
         public abstract IEnumerator HideCurrentTask();
         public abstract void SetupSymbolToStep(int stepNo);
 
-        /// <summary>The symbol goes under the board at its origin and the handler takes it, reset, for tracing.</summary>
+        /// <summary>
+        /// The symbol goes under the board at its origin and is reset there: ResetCurrentSymbol takes the subclass's
+        /// listeners off the handler (the step setup adds them again) and hands the symbol to the handler.
+        /// </summary>
         public void LoadSymbol(BaseSymbol symbol)
         {
             _currentSymbol = symbol;
             symbol.transform.SetParent(transform, false);
             symbol.transform.localPosition = Vector3.zero;
-            _writingHandler.SetSymbol(symbol);
+            ResetCurrentSymbol();
         }
 
         public virtual void UnloadCurrentSymbol()

@@ -119,11 +119,15 @@ namespace Assets.Scripts.Minigames.WritingBoard
 
         private void Update()
         {
-            UpdateHint();
-            if (!_isWritingOn || _symbol == null)
+            if (_isWritingOn && _symbol != null)
             {
-                return;
+                TakePointer();
             }
+            UpdateHint();
+        }
+
+        private void TakePointer()
+        {
             Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             if (Input.GetMouseButtonDown(0))
             {

@@ -1,0 +1,296 @@
+using System.Globalization;
+using System.Linq;
+using Assets.Scripts.Gui.MinigamesGui;
+using Assets.Scripts.Minigames.MinigamesController;
+using Assets.Scripts.Minigames.Profile;
+using Assets.Scripts.Minigames.SymbolBonus;
+using Assets.Scripts.Minigames.SymbolsBoard.SymbolButton;
+using Assets.Scripts.Minigames.WritingBoard;
+using Example;
+using UnityEngine;
+using UnityEngine.Hosting;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The tracing minigames with bonuses (controller A) through the example's Minigame scenes.</summary>
+    public class MinigameATests : GameTest
+    {
+        private static MinigameAController Controller => Find<MinigameAController>("Controller");
+
+        private static string Current => Controller.CurrentSymbol != null ? Controller.CurrentSymbol.Id : null;
+
+        private static bool Active(string name) => Commands.Find(name) != null;
+
+        private static void Done(int minigameId, params string[] ids)
+        {
+            foreach (string id in ids)
+            {
+                GameProfile.Instance.OnSymbolDone(minigameId, id);
+            }
+        }
+
+        private static void SetLevel(int minigameId, GameData.TYPE_LEVEL type)
+        {
+            GameData.Instance.listlockedLevelInfo[minigameId - 1] = type;
+            GameData.Instance.listLockedSocialSymbol[minigameId - 1] = new LockedSocialSymbol(type, minigameId);
+        }
+
+        private static Vector2[] Way() => Controller.CurrentSymbol.GetCurrentTracingPart().GetWorldPoints();
+
+        /// <summary>Press at the first point, a move to each next one (each shifted by offset), release.</summary>
+        private static void Stroke(Vector2 offset, params Vector2[] way)
+        {
+            for (int i = 0; i < way.Length; i++)
+            {
+                Vector2 p = way[i] + (i > 0 ? offset : Vector2.zero);
+                Do(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", i == 0 ? "press" : "move", p.x, p.y));
+            }
+            Do("release");
+        }
+
+        private static void TraceParts(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Stroke(Vector2.zero, Way());
+            }
+        }
+
+        private static int Strokes() => Find<WritingHandler>("Writing").GetComponentsInChildren<Transform>().Count(t => t.name == "Stroke");
+
+        [Fact]
+        public void TheBoardShowsColouredBobbingButtonsDoneMarksLocksAndButterfliesAndALockedSymbolLeads()
+        {
+            SetLevel(1, GameData.TYPE_LEVEL.DEMO_FB_TWITTER_SYMBOLS);
+            Done(1, "2");
+            Load("Minigame1");
+            Do("wait 0.3");
+            SpriteRenderer body1 = Find<SymbolButtonA>("Btn1").GetComponentsInChildren<SpriteRenderer>()[1];
+            SpriteRenderer body3 = Find<SymbolButtonA>("Btn3").GetComponentsInChildren<SpriteRenderer>()[1];
+            float y = body1.transform.position.y;
+            Do("wait 0.3");
+            Assert.NotEqual(y, body1.transform.position.y);
+            Assert.NotEqual(body1.color, body3.color);
+            Assert.NotEqual(Color.white, body1.color);
+
+            string[] marks = Enumerable.Range(1, 5).Select(i => string.Join(",", Find<Transform>("Btn" + i)
+                .GetComponentsInChildren<SpriteRenderer>().Select(s => s.name).Where(n => n == "Done" || n == "Lock"))).ToArray();
+            Assert.Equal(new[] { "", "Done", "", "Lock", "Lock" }, marks);
+            Do("wait 6");
+            Assert.NotEmpty(Find<Transform>("FlyingBonuses").GetComponentsInChildren<FlyingBonus>());
+
+            Do("click Btn4", "wait 0.1");
+            Assert.Equal("Menu", Player.CurrentScene);
+            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void ATapAnimatesTheButtonThenTheBoardComesWithBonusesMovingInAndTheHint()
+        {
+            Load("Minigame1");
+            Do("click Btn2", "wait 1");
+            Assert.InRange(Find<Transform>("Btn2").localScale.x, 1.05f, 1.5f);
+            Assert.False(Active("Btn1"));
+            Do("wait 0.7");
+            Assert.Equal("2", Current);
+            Transform bonus = Controller.CurrentSymbol.BonusPositions[0].GetChild(0);
+            Assert.True(bonus.localPosition.magnitude > 1f);
+            Do("wait 1");
+            Assert.Equal(0f, bonus.localPosition.magnitude, 3);
+            Vector3 hint = Find<Transform>("Hint").position;
+            Do("wait 0.2");
+            Assert.NotEqual(hint, Find<Transform>("Hint").position);
+            Assert.Contains("MasterAudio: play mg1_symbol_2 on Voice", Player.Lines);
+
+            Do("press -0.8 0.8");
+            Assert.False(Active("Hint"));
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void TracingBothStepsCountsWrongStrokesFliesTheBonusesToTheBankAndRecordsTheSymbol()
+        {
+            Load("Minigame1");
+            Do("click Btn2", "wait 3");
+            int errors = 0;
+            Find<WritingBoardA>("WritingBoard").OnWritingError.AddListener(() => errors++);
+            Do("press 0 0", "release");
+            TraceParts(2);
+            Assert.Equal(1, errors);
+            Transform bonus = Controller.CurrentSymbol.BonusPositions[0].GetChild(0);
+            Vector3 bank = Find<Transform>("BonusBank").position;
+            float distance = Vector2.Distance(bonus.position, bank);
+            Do("wait 0.9");
+            Assert.True(Vector2.Distance(bonus.position, bank) < distance / 4f);
+            Do("wait 0.5");
+            Assert.Equal("2", Find<Text>("Amount").text);
+            Assert.False(Active("Fill"));
+            Assert.Equal(0, Strokes());
+
+            TraceParts(1);
+            Assert.False(GameProfile.Instance.IsSymbolDone(1, "2"));
+            TraceParts(1);
+            Do("wait 3");
+            Assert.True(GameProfile.Instance.IsSymbolDone(1, "2"));
+            Assert.Equal("7", Find<Text>("Amount").text);
+            Assert.Equal("3", Current);
+            Assert.Equal(new[] { "cg_6", "cg_2" }, Player.Lines.Where(l => l.Contains(" cg_")).Select(l => l.Split(' ')[2]));
+            Assert.Contains("Countly: mg1_success_2 1", Player.Lines);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void AStrokeMustStartAtThePartsStartFollowItsPointsInOrderWithinTheToleranceAndReachItsEnd()
+        {
+            Load("Minigame1");
+            Do("click Btn2", "wait 3");
+            int errors = 0;
+            Find<WritingBoardA>("WritingBoard").OnWritingError.AddListener(() => errors++);
+            Vector2[] way = Way();
+
+            Stroke(Vector2.zero, way[1], way[2], way[3]);
+            Stroke(Vector2.zero, way[0], way[3]);
+            Stroke(new Vector2(0f, 0.7f), way);
+            Stroke(Vector2.zero, way[0], way[1], way[2]);
+            Assert.Equal(4, errors);
+            Assert.Equal(0, Strokes());
+            Assert.Equal(way[0], Way()[0]);
+
+            Stroke(new Vector2(0.3f, 0.3f), way);
+            Assert.Equal(4, errors);
+            Assert.Equal(1, Strokes());
+            Assert.NotEqual(way[0], Way()[0]);
+        }
+
+        [Theory]
+        [InlineData(0, "bank_empty")]
+        [InlineData(2, "bank_empty")]
+        [InlineData(3, "bank_quarter")]
+        [InlineData(5, "bank_half")]
+        [InlineData(9, "bank_full")]
+        public void TheBankFillsWithTheDoneSymbolsAndTheMedal(int done, string sprite)
+        {
+            Done(1, Enumerable.Range(1, done).Select(i => i.ToString()).ToArray());
+            Load("Minigame1");
+            var gui = (WritingBoardGuiA)Find<WritingBoardA>("WritingBoard").Gui;
+            Assert.Equal(sprite, gui.BonusBank.GetComponent<Image>().sprite.name);
+        }
+
+        [Fact]
+        public void ANewMedalOnAFreeLevelShowsTheMedalScreenAndContinueGoesToTheNextSymbol()
+        {
+            Done(1, "1", "2");
+            Load("Minigame1");
+            Do("click Btn3", "wait 3", "key G", "wait 3");
+            Assert.Equal("medal_bronze", Find<Image>("Medal").sprite.name);
+            Assert.False(Active("WritingBoardGui"));
+            Do("click MedalContinue", "wait 3");
+            Assert.False(Active("MedalScreen"));
+            Assert.True(Active("WritingBoardGui"));
+            Assert.Equal("4", Current);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void GoldResetsTheMinigamePlaysTheThankYouScreenThenTheMenuLoads()
+        {
+            Done(1, "1", "2", "3", "4", "5", "6", "7", "8", "9");
+            Load("Minigame1");
+            Do("click Btn10", "wait 3", "key G", "wait 3");
+            Assert.Equal("medal_gold", Find<Image>("Medal").sprite.name);
+            Do("click MedalContinue", "wait 0.5");
+            Assert.True(Active("ThankYouScreen"));
+            Assert.Equal(0, GameProfile.Instance.GetDoneSymbolCount(1));
+            Assert.Equal(MiniGameData.MEDAL.NONE, GameProfile.Instance.GetCurrentMedal(1));
+            Do("wait 3");
+            Assert.Equal("Menu", Player.CurrentScene);
+            Assert.Empty(Player.Errors);
+        }
+
+        [Fact]
+        public void OnADemoLevelAMedalShowsNoScreenAndTheNextSymbolFollows()
+        {
+            SetLevel(1, GameData.TYPE_LEVEL.DEMO_IAP);
+            Done(1, "2", "3");
+            Load("Minigame1");
+            Do("wait 2", "key G", "wait 3");
+            Assert.Equal(MiniGameData.MEDAL.BRONZE, GameProfile.Instance.GetCurrentMedal(1));
+            Assert.False(Active("MedalScreen"));
+            Assert.Equal("2", Current);
+        }
+
+        [Fact]
+        public void TheWritingScreenButtonsHelpWrapAroundRestartTheStepsAndLeave()
+        {
+            Load("Minigame1");
+            Do("click Btn10", "wait 3", "click Help");
+            Assert.True(Active("HelpScreen"));
+            Do("press -1.6 0.8", "move -1 1.5", "release");
+            Assert.Equal(0, Strokes());
+            Do("click HelpContinue", "wait 2");
+            Assert.False(Active("HelpScreen"));
+            Assert.True(Active("Hint"));
+
+            Do("click Next", "wait 2");
+            Assert.Equal("1", Current);
+            Do("click Prev", "wait 2");
+            Assert.Equal("10", Current);
+
+            TraceParts(3);
+            Do("wait 1.5");
+            Assert.False(Active("Fill"));
+            Do("click Restart", "wait 0.1");
+            Assert.True(Active("Fill"));
+            TraceParts(3);
+            Do("wait 1.5");
+            Assert.False(Active("Fill"));
+
+            Do("key G", "wait 3");
+            Assert.True(GameProfile.Instance.IsSymbolDone(1, "10"));
+            Assert.Equal("1", Current);
+            Do("click Back", "wait 2");
+            Assert.True(Active("Btn10"));
+            Assert.False(Active("WritingBoardGui"));
+            Do("click Home", "wait 1");
+            Assert.Equal("Menu", Player.CurrentScene);
+            foreach (string sent in new[] { "help_button", "next_trace", "prev_trace", "refresh_button", "123_button", "main_menu" })
+            {
+                Assert.Contains("Countly: mg1_" + sent + " 1", Player.Lines);
+            }
+            Assert.Empty(Player.Errors);
+        }
+
+        [Theory]
+        [InlineData(1, "1", "3", "10")]
+        [InlineData(5, "Square", "Rectangle", "Circle")]
+        [InlineData(6, "11", "13", "20")]
+        [InlineData(7, "Robot0", "Robot2", "Robot11")]
+        [InlineData(8, "10", "30", "90")]
+        public void ADemoStartsAtItsSymbolAndItsBoundariesLeadToTheAccessMenu(int minigameId, string start, string last, string before)
+        {
+            SetLevel(minigameId, GameData.TYPE_LEVEL.DEMO_IAP);
+            Load("Minigame" + minigameId);
+            Do("wait 2");
+            Assert.Equal(start, Current);
+            Do("click Next", "wait 2", "click Next", "wait 2");
+            Assert.Equal(last, Current);
+            Do("click Next", "wait 0.1");
+            Assert.Equal("Menu", Player.CurrentScene);
+            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+
+            GamePropertyManager.Instance.IsNeedToShowAccessMenu = false;
+            Load("Minigame" + minigameId);
+            Do("wait 2", "click Back", "wait 0.6");
+            Assert.Equal("Menu", Player.CurrentScene);
+            Assert.False(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Load("Minigame" + minigameId);
+            Do("wait 2", "click Prev", "wait 0.1");
+            Assert.Equal("Menu", Player.CurrentScene);
+            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.DoesNotContain(Player.Lines, l => l.Contains("symbol_" + before));
+        }
+    }
+}
