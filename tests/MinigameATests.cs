@@ -148,19 +148,25 @@ namespace Tests
             Load("Minigame1");
             Do("click Btn2", "wait 3");
             int errors = 0;
-            Find<WritingBoardA>("WritingBoard").OnWritingError.AddListener(() => errors++);
+            WritingBoardA board = Find<WritingBoardA>("WritingBoard");
+            board.OnWritingError.AddListener(() => errors++);
             Vector2[] way = Way();
 
+            Do("press 0 4");
+            Assert.True(board.checkIsWriting() && board.checkOutOfAreaSymbol());
+            Do("release");
+            Assert.False(board.checkIsWriting());
             Stroke(Vector2.zero, way[1], way[2], way[3]);
             Stroke(Vector2.zero, way[0], way[3]);
             Stroke(new Vector2(0f, 0.7f), way);
             Stroke(Vector2.zero, way[0], way[1], way[2]);
-            Assert.Equal(4, errors);
+            Assert.Equal(5, errors);
             Assert.Equal(0, Strokes());
             Assert.Equal(way[0], Way()[0]);
 
             Stroke(new Vector2(0.3f, 0.3f), way);
-            Assert.Equal(4, errors);
+            Assert.Equal(5, errors);
+            Assert.False(board.checkOutOfAreaSymbol());
             Assert.Equal(1, Strokes());
             Assert.NotEqual(way[0], Way()[0]);
         }
