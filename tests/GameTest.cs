@@ -43,6 +43,13 @@ namespace Tests
             return Commands.Find(name).GetComponent<T>();
         }
 
+        /// <summary>Makes a minigame a level of this type, with the symbol locks such a level starts with.</summary>
+        protected static void SetLevel(int minigameId, GameData.TYPE_LEVEL type)
+        {
+            GameData.Instance.listlockedLevelInfo[minigameId - 1] = type;
+            GameData.Instance.listLockedSocialSymbol[minigameId - 1] = new LockedSocialSymbol(type, minigameId);
+        }
+
         public void Dispose()
         {
             Player.Reset();

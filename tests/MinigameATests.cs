@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using Assets.Scripts.Gui.MinigamesGui;
 using Assets.Scripts.Minigames.MinigamesController;
@@ -31,34 +30,13 @@ namespace Tests
             }
         }
 
-        private static void SetLevel(int minigameId, GameData.TYPE_LEVEL type)
-        {
-            GameData.Instance.listlockedLevelInfo[minigameId - 1] = type;
-            GameData.Instance.listLockedSocialSymbol[minigameId - 1] = new LockedSocialSymbol(type, minigameId);
-        }
-
         private static Vector2[] Way() => Controller.CurrentSymbol.GetCurrentTracingPart().GetWorldPoints();
 
-        /// <summary>Press at the first point, a move to each next one (each shifted by offset), release.</summary>
-        private static void Stroke(Vector2 offset, params Vector2[] way)
-        {
-            for (int i = 0; i < way.Length; i++)
-            {
-                Vector2 p = way[i] + (i > 0 ? offset : Vector2.zero);
-                Do(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", i == 0 ? "press" : "move", p.x, p.y));
-            }
-            Do("release");
-        }
+        private static void Stroke(Vector2 offset, params Vector2[] way) => Tracing.Stroke(offset, way);
 
-        private static void TraceParts(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                Stroke(Vector2.zero, Way());
-            }
-        }
+        private static void TraceParts(int count) => Tracing.TraceParts(Controller.CurrentSymbol, count);
 
-        private static int Strokes() => Find<WritingHandler>("Writing").GetComponentsInChildren<Transform>().Count(t => t.name == "Stroke");
+        private static int Strokes() => Tracing.Strokes();
 
         [Fact]
         public void TheBoardShowsColouredBobbingButtonsDoneMarksLocksAndButterfliesAndALockedSymbolLeads()

@@ -55,12 +55,7 @@ namespace Example
             Kit.Button("Next", writingCanvas, 400f, -420f, writingGui.NextSymbol);
 
             WritingBoardA writingBoard = Kit.Add<WritingBoardA>("WritingBoard");
-            WritingHandler handler = Kit.Add<WritingHandler>("Writing", writingBoard.transform);
-            SpriteRenderer hint = Kit.Add<SpriteRenderer>("Hint", handler.transform);
-            hint.sprite = Kit.Sprite("hint_marker", 0.4f, 0.4f);
-            hint.gameObject.SetActive(false);
-            handler.Set("_dotSprite", Kit.Sprite("stroke_dot", 0.2f, 0.2f)).Set("_hintMarker", hint.gameObject);
-            writingBoard.Set("_gui", writingGui).Set("_writingHandler", handler);
+            writingBoard.Set("_gui", writingGui).Set("_writingHandler", Handler(writingBoard.transform));
 
             Transform help = Kit.Canvas("HelpScreen");
             help.GetComponent<Canvas>().sortingOrder = 10;
@@ -90,6 +85,16 @@ namespace Example
             {
                 Kit.Defaults(root);
             }
+        }
+
+        /// <summary>The writing handler of a writing board, with its stroke dots and hint marker.</summary>
+        internal static WritingHandler Handler(Transform board)
+        {
+            WritingHandler handler = Kit.Add<WritingHandler>("Writing", board);
+            SpriteRenderer hint = Kit.Add<SpriteRenderer>("Hint", handler.transform);
+            hint.sprite = Kit.Sprite("hint_marker", 0.4f, 0.4f);
+            hint.gameObject.SetActive(false);
+            return handler.Set("_dotSprite", Kit.Sprite("stroke_dot", 0.2f, 0.2f)).Set("_hintMarker", hint.gameObject);
         }
 
         private static SymbolsBoardA SymbolsBoard(int minigameId, SymbolsBoardGui gui)
@@ -186,12 +191,12 @@ namespace Example
         }
 
         /// <summary>An empty list of a component's private serializable item class, as the inspector holds it.</summary>
-        private static IList List(Type owner, string itemClass)
+        internal static IList List(Type owner, string itemClass)
         {
             return (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(owner.GetNestedType(itemClass, BindingFlags.NonPublic)));
         }
 
-        private static object Item(IList list, string field, object value)
+        internal static object Item(IList list, string field, object value)
         {
             return Activator.CreateInstance(list.GetType().GetGenericArguments()[0], true).Set(field, value);
         }

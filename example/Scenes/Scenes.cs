@@ -13,6 +13,10 @@ namespace Example
             {
                 Player.RegisterScene("Minigame" + minigame, () => MinigameAScene.Build(minigame));
             }
+            foreach (int minigame in new[] { 3, 4 })
+            {
+                Player.RegisterScene("Minigame" + minigame, () => MinigameBScene.Build(minigame));
+            }
             // placeholder until the Menu scene lands
             Player.RegisterScene("Menu", () => Kit.Camera());
             Player.RegisterResource("BuildConfigAsset", BuildConfig.Build);

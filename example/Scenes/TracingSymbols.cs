@@ -110,7 +110,7 @@ namespace Example
             });
         }
 
-        private static Symbol Single(string id, string way, float bonusX)
+        public static Symbol Single(string id, string way, float bonusX)
         {
             return Player.Asset(() =>
             {

@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Assets.Scripts.Minigames.Levels
 {
     /// <summary>
-    /// The minigame's symbols by id: each is made from its prefab on first use and kept, inactive, under this object
-    /// while it is not loaded on a board.
+    /// The minigame's symbols by id: each is made from its prefab on first use, named by its id, and kept, inactive,
+    /// under this object while it is not loaded on a board.
     /// </summary>
     public class SymbolsManager : MonoBehaviour
     {
@@ -32,6 +32,7 @@ namespace Assets.Scripts.Minigames.Levels
                     return null;
                 }
                 symbol = Instantiate(prefab);
+                symbol.name = symbolId;
                 PutSymbolToRoot(symbol);
                 _symbols[symbolId] = symbol;
             }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Assets.Scripts.Data;
-using Assets.Scripts.Minigames.Pictures;
 using Assets.Scripts.Minigames.Profile;
 using Assets.Scripts.Minigames.SymbolsBoard.SymbolButton;
 
@@ -144,7 +143,7 @@ namespace Assets.Scripts.Minigames.SymbolsBoard {
 				}
 
 				if (GameData.Instance.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.DEMO_FB_TWITTER_SYMBOLS) {
-					if (GameData.Instance.listLockedSocialSymbol[_minigameId - 1].getTypeSymbol(symbolNumber) == GameData.TYPE_LOCK_SOCIAL_SYMBOL.UNLOCK) {
+					if (GameData.Instance.listLockedSocialSymbol[_minigameId - 1].getTypeSymbol(symbolNumber) == LockedSocialSymbol.TYPE_SOCIAL_SYMBOL.OPEN) {
 						btnB.SetLock(false);								
 					} else {
 						btnB.SetLock(true);

@@ -367,6 +367,7 @@ namespace Assets.Scripts.Minigames.WritingBoard
             _currentSymbol.gameObject.SetActive(true);
             _writingHandler.OnCurrentPartSucceeded.AddListener(OnCurrentPartSucceededForStep1);
             _writingHandler.OnSymbolIsDone.AddListener(OnSymbolIsDoneHandler);
+            _writingHandler.OnPartWrongWriting.AddListener(OnWritingErrorHandler);
         }
 
         /// <summary>
