@@ -109,9 +109,13 @@ namespace Tests
             Assert.True(Active("Part1") && Active("Start") && Active("Line"));
             Assert.Equal("A", Find<Text>("SymbolText").text);
 
+            MinigameBController controller = Find<MinigameBController>("Controller");
+            Assert.False(controller.FirstTouch || controller.FirstOutAreaSymbol);
             Do("press 0 -4", "release");
+            Assert.True(controller.FirstTouch && controller.FirstOutAreaSymbol);
             Tracing.TraceParts(Letter, 2);
             Do("wait 1.2");
+            Assert.True(controller.FirstTouch && !controller.FirstOutAreaSymbol);
             Assert.False(Active("Part1"));
             Assert.Equal(new Vector3(3f, 0f, 0f), Letter.transform.localPosition);
             Do("press 0 -4", "release", "press 0 -4", "release");
