@@ -1090,6 +1090,33 @@ public class Menu : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A tap on a level (1-based). The scroll position is stored so the menu comes back to it. A
+    /// locked level opens its purchase or share menu, with purchase type levelNumber - 1; any
+    /// other level is played, behind the loading screen.
+    /// </summary>
+    public void btnLevel(int levelNumber)
+    {
+        SoundManager.PlayBtnClick();
+        GamePropertyManager.Instance.LevelsAnchoredPosition = levelItemsRoot.anchoredPosition;
+
+        PurchaseUtil.TYPE_PURCHASE typePurchase = (PurchaseUtil.TYPE_PURCHASE)(levelNumber - 1);
+        GameData.TYPE_LEVEL typeLevel = gameData.listlockedLevelInfo[levelNumber - 1];
+        if (typeLevel == GameData.TYPE_LEVEL.LOCKED_IAP)
+        {
+            openPurchaseLevelMenu(typePurchase, levelNumber);
+        }
+        else if (typeLevel == GameData.TYPE_LEVEL.LOCKED_FB_TWITTER)
+        {
+            openLevelSocialMenu(typePurchase, levelNumber);
+        }
+        else
+        {
+            GamePropertyManager.Instance.PlayedLevel = levelNumber;
+            Loader.Instance.ShowLoading(() => Application.LoadLevel("Minigame" + levelNumber));
+        }
+    }
+
     public void btnAllAccess()
     {
         SoundManager.PlayBtnClick();
