@@ -1,4 +1,4 @@
-// The host's commands, one a line: wait, click, down, up, press, move, release, type, key, show, quit.
+// The host's commands, one a line: wait, click, down, up, press, move, release, type, key, network, show, quit.
 using System;
 using System.Globalization;
 using System.Text;
@@ -51,6 +51,9 @@ namespace Example
                 case "key":
                     Player.KeyPress((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
                     break;
+                case "network":
+                    Player.Reachability = arg == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+                    break;
                 case "show":
                     Show(arg);
                     return true;
@@ -88,7 +91,20 @@ namespace Example
                 Player.Print("Not clickable: " + name);
                 return;
             }
-            button.OnPointerClick(new PointerEventData(EventSystem.current));
+            Handle(() => button.OnPointerClick(new PointerEventData(EventSystem.current)));
+        }
+
+        /// <summary>As Unity's event dispatch: an exception in a handler is logged and the game goes on.</summary>
+        private static void Handle(Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         private static void Pointer(string name, bool down)
@@ -103,11 +119,11 @@ namespace Example
             {
                 if (down && c is IPointerDownHandler downHandler)
                 {
-                    downHandler.OnPointerDown(data);
+                    Handle(() => downHandler.OnPointerDown(data));
                 }
                 else if (!down && c is IPointerUpHandler upHandler)
                 {
-                    upHandler.OnPointerUp(data);
+                    Handle(() => upHandler.OnPointerUp(data));
                 }
             }
         }
@@ -119,7 +135,7 @@ namespace Example
             if (field != null)
             {
                 field.text = text;
-                field.onEndEdit.Invoke(text);
+                Handle(() => field.onEndEdit.Invoke(text));
             }
         }
 
@@ -164,6 +180,10 @@ namespace Example
             text.Append(' ', depth * 2).Append(t.name);
             Vector3 p = t is RectTransform rect ? (Vector3)rect.anchoredPosition : t.position;
             text.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##})", p.x, p.y));
+            if (t.localScale != Vector3.one)
+            {
+                text.Append(" scale=" + Format(t.localScale.x) + "x" + Format(t.localScale.y));
+            }
             foreach (Component c in t.GetComponents<Component>())
             {
                 text.Append(Describe(c));
@@ -189,6 +209,13 @@ namespace Example
                     return " sprite=" + (sprite.sprite != null ? sprite.sprite.name : "none") + Alpha(sprite.color.a);
                 case CanvasGroup group:
                     return Alpha(group.alpha);
+                case Canvas canvas:
+                    return " order=" + canvas.sortingOrder;
+                case SkeletonAnimation skeleton:
+                    return " animation=" + skeleton.AnimationName;
+                case BaseVertexEffect effect when effect.GetComponent<Graphic>() != null:
+                    // The quad's corners as drawn: bottom-left, top-left, top-right, bottom-right.
+                    return " corners=" + string.Join(",", effect.GetComponent<Graphic>().BuildVertices().ConvertAll(v => v.color.r.ToString("X2") + v.color.g.ToString("X2") + v.color.b.ToString("X2")));
                 default:
                     return "";
             }

@@ -1723,6 +1723,7 @@ public class Menu : MonoBehaviour
         {
             if (buildConfig.extraBtnFacebook == EXTRA_BUTTONS.ON)
             {
+                _buttonAction = buttonAction;
                 extraBtnFacebookClick();
             }
             else if (buildConfig.extraBtnFacebook == EXTRA_BUTTONS.ON_PARENT)
@@ -1743,6 +1744,7 @@ public class Menu : MonoBehaviour
         {
             if (buildConfig.extraBtnTwitter == EXTRA_BUTTONS.ON)
             {
+                _buttonAction = buttonAction;
                 extraBtnTwitterClick();
             }
             else if (buildConfig.extraBtnTwitter == EXTRA_BUTTONS.ON_PARENT)

@@ -1,4 +1,4 @@
-// The build's settings asset (Resources "BuildConfigAsset"): level types, extra buttons, links and the Countly host.
+// The build's settings asset (Resources "BuildConfigAsset"): level types, extra buttons, links, the Countly host and the menu's art.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -33,8 +33,7 @@ namespace Example
             config.countly_app_host = "http://127.0.0.1";
             config.countly_key_android = "example-key";
 
-            // The menu's art is set with the Menu scene: background, backgroundAccess, personagePosition,
-            // symbolsPosition, personageAccessMenu, personage, listSymbols, listLevelSprite.
+            MenuArt.Fill(config);
             return config;
         }
     }

@@ -8,6 +8,12 @@ namespace Example
     {
         public static void Register()
         {
+            // placeholder until the minigame scenes land
+            for (int i = 1; i <= 8; i++)
+            {
+                Player.RegisterScene("Minigame" + i, () => Kit.Camera());
+            }
+            Player.RegisterScene("Menu", MenuScene.Build);
             Player.RegisterScene("Camera", CameraScene.Build);
             Player.RegisterResource("BuildConfigAsset", BuildConfig.Build);
             Player.RegisterResource("Loader", LoaderPrefab.Build);

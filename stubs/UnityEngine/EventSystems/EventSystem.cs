@@ -85,7 +85,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>The closest Canvas above (or on) t, or with root the outermost one, which sets the render mode.</summary>
-        private static Canvas NearestCanvas(Transform t, bool root)
+        internal static Canvas NearestCanvas(Transform t, bool root)
         {
             Canvas found = null;
             for (; t != null; t = t.parent)
@@ -104,7 +104,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>Overlay canvases are laid out in screen pixels; the others are seen through their camera.</summary>
-        private static Vector2 PointOnCanvas(Vector2 screen, Canvas canvas)
+        internal static Vector2 PointOnCanvas(Vector2 screen, Canvas canvas)
         {
             if (canvas.renderMode == RenderMode.ScreenSpaceOverlay)
             {
