@@ -38,6 +38,22 @@ namespace Tests
             }
         }
 
+        /// <summary>Whether the object NAME exists and is active in the hierarchy.</summary>
+        protected static bool Shown(string name)
+        {
+            foreach (GameObject root in Player.Roots())
+            {
+                foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+                {
+                    if (t.name == name)
+                    {
+                        return t.gameObject.activeInHierarchy;
+                    }
+                }
+            }
+            return false;
+        }
+
         protected static T Find<T>(string name)
         {
             return Commands.Find(name).GetComponent<T>();

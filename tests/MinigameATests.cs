@@ -61,7 +61,7 @@ namespace Tests
 
             Do("click Btn4", "wait 0.1");
             Assert.Equal("Menu", Player.CurrentScene);
-            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.True(Shown("AccessMenu"));
             Assert.Empty(Player.Errors);
         }
 
@@ -263,17 +263,16 @@ namespace Tests
             Assert.Equal(last, Current);
             Do("click Next", "wait 0.1");
             Assert.Equal("Menu", Player.CurrentScene);
-            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.True(Shown("AccessMenu"));
 
-            GamePropertyManager.Instance.IsNeedToShowAccessMenu = false;
             Load("Minigame" + minigameId);
             Do("wait 2", "click Back", "wait 0.6");
             Assert.Equal("Menu", Player.CurrentScene);
-            Assert.False(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.False(Shown("AccessMenu"));
             Load("Minigame" + minigameId);
             Do("wait 2", "click Prev", "wait 0.1");
             Assert.Equal("Menu", Player.CurrentScene);
-            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.True(Shown("AccessMenu"));
             Assert.DoesNotContain(Player.Lines, l => l.Contains("symbol_" + before));
         }
     }

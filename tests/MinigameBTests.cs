@@ -72,7 +72,7 @@ namespace Tests
 
             Do("click BtnD", "wait 0.1");
             Assert.Equal("Menu", Player.CurrentScene);
-            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.True(Shown("AccessMenu"));
             Assert.Empty(Player.Errors);
         }
 
@@ -228,7 +228,7 @@ namespace Tests
             TraceLetter(0, 0);
             Do("click WinNext", "wait 0.1");
             Assert.Equal("Menu", Player.CurrentScene);
-            Assert.True(GamePropertyManager.Instance.IsNeedToShowAccessMenu);
+            Assert.True(Shown("AccessMenu"));
             Assert.Empty(Player.Errors);
         }
     }

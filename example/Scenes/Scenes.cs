@@ -8,6 +8,12 @@ namespace Example
     {
         public static void Register()
         {
+            // placeholder until the minigame scenes land
+            for (int i = 1; i <= 8; i++)
+            {
+                Player.RegisterScene("Minigame" + i, () => Kit.Camera());
+            }
+            Player.RegisterScene("Menu", MenuScene.Build);
             Player.RegisterScene("Camera", CameraScene.Build);
             foreach (int minigame in new[] { 1, 5, 6, 7, 8 })
             {
@@ -17,8 +23,6 @@ namespace Example
             {
                 Player.RegisterScene("Minigame" + minigame, () => MinigameBScene.Build(minigame));
             }
-            // placeholder until the Menu scene lands
-            Player.RegisterScene("Menu", () => Kit.Camera());
             Player.RegisterResource("BuildConfigAsset", BuildConfig.Build);
             Player.RegisterResource("Loader", LoaderPrefab.Build);
             // Clip lengths (seconds) the sound device plays; other clips last one second.
