@@ -190,9 +190,20 @@ namespace Example
                     return " sprite=" + (sprite.sprite != null ? sprite.sprite.name : "none") + Alpha(sprite.color.a);
                 case CanvasGroup group:
                     return Alpha(group.alpha);
+                case SkeletonAnimation spine:
+                    return Spine(spine);
                 default:
                     return "";
             }
+        }
+
+        /// <summary>Track 0's animation, time / end and time scale, and the slots drawn with another material than the atlas's.</summary>
+        private static string Spine(SkeletonAnimation spine)
+        {
+            global::Spine.TrackEntry entry = spine.state.GetCurrent(0);
+            string text = entry == null ? " anim=none" : " anim=" + entry.Animation.Name + " " + Format(entry.time) + "/" + Format(entry.endTime) + " x" + Format(spine.timeScale);
+            var overridden = spine.skeleton.Slots.FindAll(s => spine.GetMaterial(s) != spine.skeletonDataAsset.material).ConvertAll(s => s.Data.Name);
+            return text + (overridden.Count > 0 ? " overridden=" + string.Join(",", overridden) : "");
         }
 
         private static string Size(RectTransform rect)

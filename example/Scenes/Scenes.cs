@@ -13,6 +13,13 @@ namespace Example
             {
                 Player.RegisterScene("Minigame" + minigame, () => MinigameAScene.Build(minigame));
             }
+            Player.RegisterScene("Minigame2", MinigameCScene.Build);
+            Player.RegisterScene("LetterTest", MinigameCScene.BuildTest);
+            for (char letter = 'A'; letter <= 'Z'; letter++)
+            {
+                char l = letter;
+                Player.RegisterResource(LetterScenes.Prefix(l), () => LetterScenes.Build(l));
+            }
             // placeholder until the Menu scene lands
             Player.RegisterScene("Menu", () => Kit.Camera());
             Player.RegisterResource("BuildConfigAsset", BuildConfig.Build);

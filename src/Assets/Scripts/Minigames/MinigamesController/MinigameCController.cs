@@ -224,14 +224,15 @@ namespace Assets.Scripts.Minigames.MinigamesController
                 if (this._currentLetter == "D")
                 {
                     GamePropertyManager.Instance.IsNeedToShowAccessMenu = true;
-                    // StartTask still runs below after the scene load is requested.
                     Application.LoadLevel("Menu");
+                    yield break;
                 }
             }
             else if (this.isNeedToShowAccessMenuForSocialOpenSymbols(false))
             {
                 GamePropertyManager.Instance.IsNeedToShowAccessMenu = true;
                 Application.LoadLevel("Menu");
+                yield break;
             }
             yield return base.StartCoroutine(this.StartTask());
         }
@@ -261,12 +262,14 @@ namespace Assets.Scripts.Minigames.MinigamesController
                 {
                     GamePropertyManager.Instance.IsNeedToShowAccessMenu = true;
                     Application.LoadLevel("Menu");
+                    yield break;
                 }
             }
             else if (this.isNeedToShowAccessMenuForSocialOpenSymbols(false))
             {
                 GamePropertyManager.Instance.IsNeedToShowAccessMenu = true;
                 Application.LoadLevel("Menu");
+                yield break;
             }
             yield return base.StartCoroutine(this.StartTask());
         }

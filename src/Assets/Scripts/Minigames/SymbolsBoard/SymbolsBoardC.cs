@@ -5,7 +5,6 @@ using UnityEngine;
 
 using Assets.Scripts.Minigames.Profile;
 using Assets.Scripts.Minigames.SymbolsBoard.SymbolButton;
-using Assets.Scripts.Minigames.Pictures;
 using Assets.Scripts.Data;
 
 namespace Assets.Scripts.Minigames.SymbolsBoard {
@@ -113,7 +112,7 @@ namespace Assets.Scripts.Minigames.SymbolsBoard {
 				
 				// Outside social-demo levels every symbol is unlocked.
 				if (GameData.Instance.listlockedLevelInfo[_minigameId - 1] == GameData.TYPE_LEVEL.DEMO_FB_TWITTER_SYMBOLS) {
-					if (GameData.Instance.listLockedSocialSymbol[_minigameId - 1].getTypeSymbol(symbolNumber) == GameData.TYPE_LOCK_SOCIAL_SYMBOL.UNLOCK) {
+					if (GameData.Instance.listLockedSocialSymbol[_minigameId - 1].getTypeSymbol(symbolNumber) == LockedSocialSymbol.TYPE_SOCIAL_SYMBOL.OPEN) {
 						btnC.SetLock(false);
 					} else {
 						btnC.SetLock(true);
