@@ -212,14 +212,23 @@ namespace Example
                     return Alpha(group.alpha);
                 case Canvas canvas:
                     return " order=" + canvas.sortingOrder;
-                case SkeletonAnimation skeleton:
-                    return " animation=" + skeleton.AnimationName;
+                case SkeletonAnimation spine:
+                    return Spine(spine);
                 case BaseVertexEffect effect when effect.GetComponent<Graphic>() != null:
                     // The quad's corners as drawn: bottom-left, top-left, top-right, bottom-right.
                     return " corners=" + string.Join(",", effect.GetComponent<Graphic>().BuildVertices().ConvertAll(v => v.color.r.ToString("X2") + v.color.g.ToString("X2") + v.color.b.ToString("X2")));
                 default:
                     return "";
             }
+        }
+
+        /// <summary>Track 0's animation, time / end and time scale, and the slots drawn with another material than the atlas's.</summary>
+        private static string Spine(SkeletonAnimation spine)
+        {
+            global::Spine.TrackEntry entry = spine.state.GetCurrent(0);
+            string text = entry == null ? " anim=none" : " anim=" + entry.Animation.Name + " " + Format(entry.time) + "/" + Format(entry.endTime) + " x" + Format(spine.timeScale);
+            var overridden = spine.skeleton.Slots.FindAll(s => spine.GetMaterial(s) != spine.skeletonDataAsset.material).ConvertAll(s => s.Data.Name);
+            return text + (overridden.Count > 0 ? " overridden=" + string.Join(",", overridden) : "");
         }
 
         private static string Size(RectTransform rect)

@@ -8,11 +8,6 @@ namespace Example
     {
         public static void Register()
         {
-            // placeholder until the minigame scenes land
-            for (int i = 1; i <= 8; i++)
-            {
-                Player.RegisterScene("Minigame" + i, () => Kit.Camera());
-            }
             Player.RegisterScene("Menu", MenuScene.Build);
             Player.RegisterScene("Camera", CameraScene.Build);
             foreach (int minigame in new[] { 1, 5, 6, 7, 8 })
@@ -22,6 +17,13 @@ namespace Example
             foreach (int minigame in new[] { 3, 4 })
             {
                 Player.RegisterScene("Minigame" + minigame, () => MinigameBScene.Build(minigame));
+            }
+            Player.RegisterScene("Minigame2", MinigameCScene.Build);
+            Player.RegisterScene("LetterTest", MinigameCScene.BuildTest);
+            for (char letter = 'A'; letter <= 'Z'; letter++)
+            {
+                char l = letter;
+                Player.RegisterResource(LetterScenes.Prefix(l), () => LetterScenes.Build(l));
             }
             Player.RegisterResource("BuildConfigAsset", BuildConfig.Build);
             Player.RegisterResource("Loader", LoaderPrefab.Build);
