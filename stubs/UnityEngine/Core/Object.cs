@@ -194,7 +194,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo f, bool standIn)
         {
-            if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral)
+            if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.IsLiteral)
             {
                 return false;
             }
