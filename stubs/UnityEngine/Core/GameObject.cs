@@ -13,10 +13,6 @@ namespace UnityEngine
         [NonSerialized] internal bool _isAsset;
         [NonSerialized] internal bool _dontDestroy;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             base.name = name;
@@ -93,18 +89,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in _components)
-            {
-                if (type.IsInstanceOfType(c) && !c._destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
         }
 
         public T[] GetComponents<T>()

@@ -21,11 +21,6 @@ namespace UnityEngine
             set { _name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return _id;
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o._destroyed;

@@ -90,7 +90,7 @@ namespace UnityEngine.Hosting
             Time.time = 0f;
             Time.deltaTime = 0f;
             Time.frameCount = 0;
-            Input._mouseHeld = Input._mouseDown = Input._mouseUp = false;
+            Input._mouseDown = Input._mouseUp = false;
             Input._keysUp.Clear();
             Input.mousePosition = Vector3.zero;
             PlayerPrefs.Unload();
@@ -222,7 +222,6 @@ namespace UnityEngine.Hosting
         public static void PointerDown(Vector3 screenPosition)
         {
             Input.mousePosition = screenPosition;
-            Input._mouseHeld = true;
             Input._mouseDown = true;
         }
 
@@ -233,7 +232,6 @@ namespace UnityEngine.Hosting
 
         public static void PointerUp()
         {
-            Input._mouseHeld = false;
             Input._mouseUp = true;
         }
 
@@ -250,14 +248,6 @@ namespace UnityEngine.Hosting
                 Send(b, "OnApplicationQuit");
             }
             PlayerPrefs.Save();
-        }
-
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour b in _behaviours.ToArray())
-            {
-                Send(b, "OnApplicationPause", paused);
-            }
         }
 
         /// <summary>The scene's root objects (persistent ones included), in order.</summary>
@@ -378,8 +368,7 @@ namespace UnityEngine.Hosting
             {
                 foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>(true))
                 {
-                    Disable(b);
-                    b.StopAllCoroutines();
+                    Stop(b);
                 }
             }
             else if (!wasActive && isActive)
@@ -412,6 +401,27 @@ namespace UnityEngine.Hosting
             }
         }
 
+        /// <summary>OnDisable if it had OnEnable, and its coroutines end.</summary>
+        private static void Stop(MonoBehaviour b)
+        {
+            Disable(b);
+            b.StopAllCoroutines();
+        }
+
+        /// <summary>OnDestroy if it had Awake; it gets no more messages.</summary>
+        private static void Forget(Component c)
+        {
+            if (c is MonoBehaviour b)
+            {
+                if (b._awoken)
+                {
+                    Send(b, "OnDestroy");
+                }
+                _behaviours.Remove(b);
+            }
+            c._destroyed = true;
+        }
+
         private static void DestroyNow(GameObject go)
         {
             if (go._destroyed)
@@ -420,20 +430,11 @@ namespace UnityEngine.Hosting
             }
             foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>(true))
             {
-                Disable(b);
-                b.StopAllCoroutines();
+                Stop(b);
             }
             foreach (Component c in go.GetComponentsInChildren<Component>(true))
             {
-                if (c is MonoBehaviour b && b._awoken)
-                {
-                    Send(b, "OnDestroy");
-                }
-                c._destroyed = true;
-                if (c is MonoBehaviour m)
-                {
-                    _behaviours.Remove(m);
-                }
+                Forget(c);
             }
             go.transform.Siblings().Remove(go.transform);
             foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
@@ -446,15 +447,9 @@ namespace UnityEngine.Hosting
         {
             if (c is MonoBehaviour b)
             {
-                Disable(b);
-                b.StopAllCoroutines();
-                if (b._awoken)
-                {
-                    Send(b, "OnDestroy");
-                }
-                _behaviours.Remove(b);
+                Stop(b);
             }
-            c._destroyed = true;
+            Forget(c);
             c.gameObject._components.Remove(c);
         }
 

@@ -151,7 +151,6 @@ namespace UnityEngine
     /// <summary>Fed by the host through Player; edge states last one frame.</summary>
     public static class Input
     {
-        internal static bool _mouseHeld;
         internal static bool _mouseDown;
         internal static bool _mouseUp;
         internal static readonly HashSet<KeyCode> _keysUp = new HashSet<KeyCode>();

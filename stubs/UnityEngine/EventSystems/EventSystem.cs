@@ -31,8 +31,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
-        /// Fills results with every active raycast-target Graphic under eventData.position whose CanvasGroups block
-        /// raycasts, topmost first: higher canvas sortingOrder, then later in draw order (later sibling, deeper child).
+        /// Fills results with every active Graphic under eventData.position, topmost first: higher canvas sortingOrder, then later in draw order (later sibling, deeper child).
         /// </summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> results)
         {
@@ -41,7 +40,7 @@ namespace UnityEngine.EventSystems
             var corners = new Vector3[4];
             foreach (Graphic graphic in FindObjectsOfType<Graphic>())
             {
-                if (!graphic.IsActive() || !graphic.raycastTarget || !BlocksRaycasts(graphic.transform))
+                if (!graphic.IsActive())
                 {
                     continue;
                 }
@@ -69,19 +68,6 @@ namespace UnityEngine.EventSystems
             public Graphic graphic;
             public int sortingOrder;
             public List<int> path;
-        }
-
-        private static bool BlocksRaycasts(Transform t)
-        {
-            for (; t != null; t = t.parent)
-            {
-                CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.isActiveAndEnabled && !group.blocksRaycasts)
-                {
-                    return false;
-                }
-            }
-            return true;
         }
 
         /// <summary>The closest Canvas above (or on) t, or with root the outermost one, which sets the render mode.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems' EventTrigger (scene-wired callbacks for pointer down, up and click).
+// Stand-in for UnityEngine.EventSystems' EventTrigger (scene-wired callbacks for pointer down and up).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -8,11 +8,10 @@ namespace UnityEngine.EventSystems
     public enum EventTriggerType
     {
         PointerDown,
-        PointerUp,
-        PointerClick
+        PointerUp
     }
 
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         public class TriggerEvent : UnityEvent<BaseEventData>
         {
@@ -21,7 +20,7 @@ namespace UnityEngine.EventSystems
         [Serializable]
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public EventTriggerType eventID;
             public TriggerEvent callback = new TriggerEvent();
         }
 
@@ -40,11 +39,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerUp(PointerEventData eventData)
         {
             Execute(EventTriggerType.PointerUp, eventData);
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            Execute(EventTriggerType.PointerClick, eventData);
         }
 
         private void Execute(EventTriggerType id, BaseEventData eventData)

@@ -41,11 +41,6 @@ namespace UnityEngine
             Array.Sort(_keys, (a, b) => a.time.CompareTo(b.time));
         }
 
-        public AnimationCurve()
-            : this(new Keyframe[0])
-        {
-        }
-
         /// <summary>A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).</summary>
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
@@ -53,12 +48,6 @@ namespace UnityEngine
             return new AnimationCurve(
                 new Keyframe(timeStart, valueStart, slope, slope),
                 new Keyframe(timeEnd, valueEnd, slope, slope));
-        }
-
-        /// <summary>A smooth step from (timeStart, valueStart) to (timeEnd, valueEnd), flat at both ends.</summary>
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
         /// <summary>The curve's value at time; before the first key or after the last it holds that key's value.</summary>

@@ -25,26 +25,10 @@ namespace UnityEngine
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
 
-        /// <summary>Grows the box to take in the point.</summary>
-        public void Encapsulate(Vector3 point)
-        {
-            SetMinMax(Min(min, point), Max(max, point));
-        }
-
         /// <summary>Grows the box to take in the other box.</summary>
         public void Encapsulate(Bounds bounds)
         {
             SetMinMax(Min(min, bounds.min), Max(max, bounds.max));
-        }
-
-        /// <summary>True when the point lies inside or on the surface.</summary>
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
         }
 
         private void SetMinMax(Vector3 lo, Vector3 hi)

@@ -5,25 +5,16 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
         public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) => MathF.Abs(f);
-        public static int Abs(int value) => Math.Abs(value);
 
         public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
 
         public static float Clamp(float value, float min, float max)
-        {
-            return value < min ? min : value > max ? max : value;
-        }
-
-        public static int Clamp(int value, int min, int max)
         {
             return value < min ? min : value > max ? max : value;
         }
@@ -33,12 +24,6 @@ namespace UnityEngine
         /// <summary>Linear interpolation with t clamped to [0, 1].</summary>
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-        /// <summary>Where value lies between a and b, clamped to [0, 1]; 0 when a equals b.</summary>
-        public static float InverseLerp(float a, float b, float value)
-        {
-            return a != b ? Clamp01((value - a) / (b - a)) : 0f;
-        }
-
         /// <summary>True when a and b differ by less than a millionth of the larger, or by a few Epsilon.</summary>
         public static bool Approximately(float a, float b)
         {
@@ -46,15 +31,10 @@ namespace UnityEngine
         }
 
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-        public static float Atan(float f) => MathF.Atan(f);
         public static float Cos(float f) => MathF.Cos(f);
         public static float Sin(float f) => MathF.Sin(f);
-        public static float Sqrt(float f) => MathF.Sqrt(f);
-        public static float Floor(float f) => MathF.Floor(f);
-        public static int FloorToInt(float f) => (int)MathF.Floor(f);
 
         /// <summary>Rounds to the nearest integer; halves go to the even one.</summary>
-        public static float Round(float f) => MathF.Round(f);
         public static int RoundToInt(float f) => (int)MathF.Round(f);
 
         /// <summary>1 for zero and positive values, -1 for negative ones.</summary>
@@ -64,23 +44,6 @@ namespace UnityEngine
         public static float Repeat(float t, float length)
         {
             return Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-        }
-
-        /// <summary>t bounced back and forth between 0 and length.</summary>
-        public static float PingPong(float t, float length)
-        {
-            t = Repeat(t, length * 2f);
-            return length - MathF.Abs(t - length);
-        }
-
-        /// <summary>current moved towards target by at most maxDelta.</summary>
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (MathF.Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
         }
     }
 }

@@ -13,8 +13,7 @@ namespace UnityEngine
         {
             get
             {
-                return _playing != null
-                    && (_playing.clip.wrapMode == WrapMode.Loop || Time.time - _startTime < _playing.length);
+                return _playing != null && Time.time - _startTime < _playing.length;
             }
         }
 
@@ -56,9 +55,5 @@ namespace UnityEngine
             return isPlaying && _playing.name == name;
         }
 
-        public void Stop()
-        {
-            _playing = null;
-        }
     }
 }

@@ -1,11 +1,8 @@
-// Stand-in for UnityEngine's Animator (takes triggers by hash and remembers the last one).
+// Stand-in for UnityEngine's Animator (takes triggers by hash; there is nothing here to animate).
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        /// <summary>The trigger set last, for the host to read.</summary>
-        public int LastTrigger { get; private set; }
-
         /// <summary>32-bit FNV-1a over the name's characters.</summary>
         public static int StringToHash(string name)
         {
@@ -19,7 +16,6 @@ namespace UnityEngine
 
         public void SetTrigger(int id)
         {
-            LastTrigger = id;
         }
     }
 }

@@ -3,28 +3,22 @@ namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        [System.NonSerialized] private bool _played;
-        [System.NonSerialized] private float _startTime;
+        [System.NonSerialized] private bool _playing;
 
-        /// <summary>Seconds one cycle lasts.</summary>
-        public float duration = 5f;
-
-        public bool loop = true;
-
+        /// <summary>A looping system: it plays from Play until Stop.</summary>
         public bool isPlaying
         {
-            get { return _played && (loop || Time.time - _startTime < duration); }
+            get { return _playing; }
         }
 
         public void Play()
         {
-            _played = true;
-            _startTime = Time.time;
+            _playing = true;
         }
 
         public void Stop()
         {
-            _played = false;
+            _playing = false;
         }
     }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
                 if (collider.OverlapPoint(point))
                 {
                     distances.Add(distance);
-                    hits.Add(new RaycastHit2D(collider, point));
+                    hits.Add(new RaycastHit2D(collider));
                 }
             }
             float[] keys = distances.ToArray();

@@ -42,16 +42,6 @@ namespace UnityEngine
             }
         }
 
-        public Color[] GetPixels()
-        {
-            return (Color[])_pixels.Clone();
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return _pixels[y * _width + x];
-        }
-
         /// <summary>Nothing to upload: readers already see the pixels as set.</summary>
         public void Apply()
         {

@@ -22,20 +22,10 @@ namespace UnityEngine
             this.requestedHeight = requestedHeight;
         }
 
-        /// <summary>Names of the cameras the machine has; the host may change them.</summary>
-        public static string[] DeviceNames { get; set; } = { "StandInCamera" };
-
+        /// <summary>The one camera the machine has.</summary>
         public static WebCamDevice[] devices
         {
-            get
-            {
-                WebCamDevice[] result = new WebCamDevice[DeviceNames.Length];
-                for (int i = 0; i < result.Length; i++)
-                {
-                    result[i] = new WebCamDevice(DeviceNames[i]);
-                }
-                return result;
-            }
+            get { return new[] { new WebCamDevice("StandInCamera") }; }
         }
 
         public int requestedWidth { get; }

@@ -18,9 +18,9 @@ namespace UnityEngine.UI
         }
 
         /// <summary>The host's `click NAME` comes here.</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
+        public void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable())
+            if (IsInteractable())
             {
                 _onClick.Invoke();
             }

@@ -8,19 +8,11 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         private Color _color = Color.white;
-        private bool _raycastTarget = true;
 
         public Color color
         {
             get { return _color; }
             set { _color = value; }
-        }
-
-        /// <summary>False lets EventSystem.RaycastAll pass over this element.</summary>
-        public bool raycastTarget
-        {
-            get { return _raycastTarget; }
-            set { _raycastTarget = value; }
         }
 
         public RectTransform rectTransform
@@ -52,12 +44,9 @@ namespace UnityEngine.UI
                 new UIVertex { position = new Vector3(r.xMax, r.yMax, 0f), color = c },
                 new UIVertex { position = new Vector3(r.xMax, r.yMin, 0f), color = c }
             };
-            foreach (BaseVertexEffect effect in GetComponentsInChildren<BaseVertexEffect>(true))
+            foreach (BaseVertexEffect effect in GetComponents<BaseVertexEffect>())
             {
-                if (effect.gameObject == gameObject)
-                {
-                    effect.ModifyVertices(verts);
-                }
+                effect.ModifyVertices(verts);
             }
             return verts;
         }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.UI's InputField (the typed text; the host types by setting text, then invoking onEndEdit).
-using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -12,7 +11,6 @@ namespace UnityEngine.UI
 
         private string _text = "";
         private SubmitEvent _onEndEdit = new SubmitEvent();
-        [NonSerialized] private bool _isFocused;
 
         public string text
         {
@@ -25,20 +23,13 @@ namespace UnityEngine.UI
             get { return _onEndEdit; }
         }
 
-        /// <summary>True once Select or ActivateInputField has put the caret in the field.</summary>
-        public bool isFocused
-        {
-            get { return _isFocused; }
-        }
-
+        /// <summary>There is no keyboard here; the host types through text and onEndEdit.</summary>
         public void Select()
         {
-            _isFocused = true;
         }
 
         public void ActivateInputField()
         {
-            _isFocused = true;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine.UI
             set { _interactable = value; }
         }
 
-        public virtual bool IsInteractable()
+        public bool IsInteractable()
         {
             return _interactable && IsActive();
         }
