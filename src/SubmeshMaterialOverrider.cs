@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Draws the slots of each registered Spine renderer with the material its SpineMeshUtils picks, so a bone whose
 /// slots are overridden shows the overriding material; unregistering restores the atlas material.
@@ -7,8 +5,6 @@ using System.Collections.Generic;
 public class SubmeshMaterialOverrider
 {
     private static SubmeshMaterialOverrider _instance;
-
-    private readonly Dictionary<SkeletonRenderer, SpineMeshUtils> _registered = new Dictionary<SkeletonRenderer, SpineMeshUtils>();
 
     /// <summary>Made on first use, so letter scenes loaded at run time find it in their Awake.</summary>
     public static SubmeshMaterialOverrider Instance
@@ -25,15 +21,11 @@ public class SubmeshMaterialOverrider
 
     public void RegisterSpineMeshUtils(SkeletonRenderer renderer, SpineMeshUtils utils)
     {
-        _registered[renderer] = utils;
         renderer.materialOverride = utils.GetOverridenMaterial;
     }
 
     public void UnregisterSpineMeshUtils(SkeletonRenderer renderer)
     {
-        if (_registered.Remove(renderer))
-        {
-            renderer.materialOverride = null;
-        }
+        renderer.materialOverride = null;
     }
 }

@@ -12,7 +12,21 @@ public class UserProfile
 	public int id;
 	public string name;
 	/// <summary>The total of the best stars over all minigames.</summary>
-	public int overallStars;
+	public int overallStars
+	{
+		get
+		{
+			int total = 0;
+			foreach (MiniGameData data in listMiniGames)
+			{
+				foreach (int stars in data.stars.Values)
+				{
+					total += stars;
+				}
+			}
+			return total;
+		}
+	}
 	public List<MiniGameData> listMiniGames;
 
 	/// <summary>
@@ -63,7 +77,7 @@ public class UserProfile
 
 	/// <summary>
 	/// The stars come from the errors; the symbol keeps its best, and the stars gained over the best go to the
-	/// bonuses and overallStars. showMedal is the medal this completion reaches first, else NONE.
+	/// bonuses. showMedal is the medal this completion reaches first, else NONE.
 	/// </summary>
 	public void OnSymbolMedalDone(int minigameId, string symbolId, int errorsAmount, out MiniGameData.MEDAL showMedal)
 	{
@@ -75,7 +89,6 @@ public class UserProfile
 		{
 			data.stars[symbolId] = stars;
 			data.bonuses += stars - best;
-			overallStars += stars - best;
 		}
 
 		MiniGameData.MEDAL medal = data.MedalFor(GameSettings.listSymbolsInGame[minigameId - 1]);
@@ -102,10 +115,6 @@ public class UserProfile
 	public void resetMiniGameProgress(int minigameId)
 	{
 		MiniGameData data = listMiniGames[minigameId - 1];
-		foreach (int stars in data.stars.Values)
-		{
-			overallStars -= stars;
-		}
 		data.stars.Clear();
 		data.lastStars.Clear();
 		data.medal = MiniGameData.MEDAL.NONE;

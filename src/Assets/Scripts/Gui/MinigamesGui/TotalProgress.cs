@@ -9,10 +9,10 @@ namespace Assets.Scripts.Gui.MinigamesGui
         [SerializeField]
         private Image _fill;
 
-        /// <summary>A 0..1 share; NaN (a minigame without symbols) shows as empty.</summary>
+        /// <summary>A 0..1 share.</summary>
         public void SetProgress(float percents)
         {
-            _fill.fillAmount = float.IsNaN(percents) ? 0f : percents;
+            _fill.fillAmount = percents;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 namespace Assets.Scripts.Gui.MinigamesGui
@@ -30,12 +31,17 @@ namespace Assets.Scripts.Gui.MinigamesGui
             _minigameController.StartCoroutine(_minigameController.StartTaskForPreviousSymbol());
         }
 
-        /// <summary>Starts the symbol's tracing over.</summary>
-        public virtual void Restart()
+        public void Restart()
         {
             SoundManager.PlayBtnClick();
             Tracking.TrackClickRefreshButtonEvent(_minigameController.MinigameId);
-            _minigameController.StartCoroutine(_minigameController.RestartWriting());
+            _minigameController.StartCoroutine(RestartRoutine());
+        }
+
+        /// <summary>Starts the symbol's tracing over.</summary>
+        protected virtual IEnumerator RestartRoutine()
+        {
+            return _minigameController.RestartWriting();
         }
 
         /// <summary>As SymbolsBoardGui.BackToMenu.</summary>

@@ -96,15 +96,7 @@ namespace Assets.Scripts.Minigames.WritingBoard
 
         public IEnumerator HideCurrentWritings()
         {
-            float currTime = 0f;
-            float endTime = _boardAnimData.HideTaskTime;
-            while (currTime < endTime)
-            {
-                currTime += Time.deltaTime;
-                _writingHandler.SetWritingsAlpha(1f - currTime / endTime);
-                yield return new WaitForEndOfFrame();
-            }
-            _writingHandler.SetWritingsAlpha(0f);
+            return Fade(_writingHandler.SetWritingsAlpha);
         }
 
         /// <summary>Fades the symbol out, then deactivates it.</summary>
@@ -115,16 +107,22 @@ namespace Assets.Scripts.Minigames.WritingBoard
             {
                 yield break;
             }
+            yield return StartCoroutine(Fade(symbol.SetAlpha));
+            symbol.gameObject.SetActive(false);
+        }
+
+        /// <summary>Alpha from 1 to 0 over the task hide time.</summary>
+        private IEnumerator Fade(System.Action<float> setAlpha)
+        {
             float currTime = 0f;
             float endTime = _boardAnimData.HideTaskTime;
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                symbol.SetAlpha(Mathf.Clamp01(1f - currTime / endTime));
+                setAlpha(Mathf.Clamp01(1f - currTime / endTime));
                 yield return new WaitForEndOfFrame();
             }
-            symbol.SetAlpha(0f);
-            symbol.gameObject.SetActive(false);
+            setAlpha(0f);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using Assets.Scripts.Gui.MinigamesGui;
 
 namespace Assets.Scripts.Minigames.Symbols.AnimLetter
@@ -8,11 +9,9 @@ namespace Assets.Scripts.Minigames.Symbols.AnimLetter
     /// </summary>
     public class AnimLettersGameGui : WritingScreenGui
     {
-        public override void Restart()
+        protected override IEnumerator RestartRoutine()
         {
-            SoundManager.PlayBtnClick();
-            Tracking.TrackClickRefreshButtonEvent(_minigameController.MinigameId);
-            _minigameController.StartCoroutine(_minigameController.RestartTask());
+            return _minigameController.RestartTask();
         }
     }
 }
