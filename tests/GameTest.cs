@@ -14,9 +14,13 @@ namespace Tests
     {
         protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-        protected GameTest()
+        static GameTest()
         {
             Scenes.Register();
+        }
+
+        protected GameTest()
+        {
             Launch.Fresh();
             Player.Out = null;
             Player.PersistentDataPath = DataPath;
@@ -54,6 +58,12 @@ namespace Tests
             return false;
         }
 
+        /// <summary>Whether an active object is named NAME.</summary>
+        protected static bool Active(string name)
+        {
+            return Commands.Find(name) != null;
+        }
+
         protected static T Find<T>(string name)
         {
             return Commands.Find(name).GetComponent<T>();
@@ -68,7 +78,6 @@ namespace Tests
 
         public void Dispose()
         {
-            Player.Reset();
             Player.PersistentDataPath = null;
             if (Directory.Exists(DataPath))
             {

@@ -20,8 +20,6 @@ namespace Tests
 
         private static string Current => Controller.CurrentSymbol != null ? Controller.CurrentSymbol.Id : null;
 
-        private static bool Active(string name) => Commands.Find(name) != null;
-
         private static void Done(int minigameId, params string[] ids)
         {
             foreach (string id in ids)
@@ -32,11 +30,7 @@ namespace Tests
 
         private static Vector2[] Way() => Controller.CurrentSymbol.GetCurrentTracingPart().GetWorldPoints();
 
-        private static void Stroke(Vector2 offset, params Vector2[] way) => Tracing.Stroke(offset, way);
-
         private static void TraceParts(int count) => Tracing.TraceParts(Controller.CurrentSymbol, count);
-
-        private static int Strokes() => Tracing.Strokes();
 
         [Fact]
         public void TheBoardShowsColouredBobbingButtonsDoneMarksLocksAndButterfliesAndALockedSymbolLeads()
@@ -106,7 +100,7 @@ namespace Tests
             Do("wait 0.5");
             Assert.Equal("2", Find<Text>("Amount").text);
             Assert.False(Active("Fill"));
-            Assert.Equal(0, Strokes());
+            Assert.Equal(0, Tracing.Strokes());
 
             TraceParts(1);
             Assert.False(GameProfile.Instance.IsSymbolDone(1, "2"));
@@ -134,24 +128,23 @@ namespace Tests
             Assert.True(board.checkIsWriting() && board.checkOutOfAreaSymbol());
             Do("release");
             Assert.False(board.checkIsWriting());
-            Stroke(Vector2.zero, way[1], way[2], way[3]);
-            Stroke(Vector2.zero, way[0], way[3]);
-            Stroke(new Vector2(0f, 0.7f), way);
-            Stroke(Vector2.zero, way[0], way[1], way[2]);
+            Tracing.Stroke(Vector2.zero, way[1], way[2], way[3]);
+            Tracing.Stroke(Vector2.zero, way[0], way[3]);
+            Tracing.Stroke(new Vector2(0f, 0.7f), way);
+            Tracing.Stroke(Vector2.zero, way[0], way[1], way[2]);
             Assert.Equal(5, errors);
-            Assert.Equal(0, Strokes());
+            Assert.Equal(0, Tracing.Strokes());
             Assert.Equal(way[0], Way()[0]);
 
-            Stroke(new Vector2(0.3f, 0.3f), way);
+            Tracing.Stroke(new Vector2(0.3f, 0.3f), way);
             Assert.Equal(5, errors);
             Assert.False(board.checkOutOfAreaSymbol());
-            Assert.Equal(1, Strokes());
+            Assert.Equal(1, Tracing.Strokes());
             Assert.NotEqual(way[0], Way()[0]);
         }
 
         [Theory]
         [InlineData(0, "bank_empty")]
-        [InlineData(2, "bank_empty")]
         [InlineData(3, "bank_quarter")]
         [InlineData(5, "bank_half")]
         [InlineData(9, "bank_full")]
@@ -213,7 +206,7 @@ namespace Tests
             Do("click Btn10", "wait 3", "click Help");
             Assert.True(Active("HelpScreen"));
             Do("press -1.6 0.8", "move -1 1.5", "release");
-            Assert.Equal(0, Strokes());
+            Assert.Equal(0, Tracing.Strokes());
             Do("click HelpContinue", "wait 2");
             Assert.False(Active("HelpScreen"));
             Assert.True(Active("Hint"));

@@ -19,8 +19,6 @@ namespace Tests
     {
         private static BaseSymbol Letter => Find<MinigameBController>("Controller").CurrentSymbol;
 
-        private static bool Active(string name) => Commands.Find(name) != null;
-
         private static string[] Voice() => Player.Lines.Where(l => l.EndsWith(" on Voice")).Select(l => l.Split(' ')[2]).ToArray();
 
         /// <summary>From a tap (or a demo's start): the intro, step 1 with `errors1` wrong strokes, step 2 with `errors2`.</summary>

@@ -20,18 +20,10 @@ namespace Tests
         private static string Overridden(SkeletonAnimation spine) =>
             string.Join(",", spine.skeleton.Slots.Where(s => spine.GetMaterial(s).name.EndsWith("_OVERRIDEN")).Select(s => s.Data.Name));
 
-        private static bool Active(string name) => Commands.Find(name) != null;
-
         private static bool BoardShown => Find<SymbolsBoardC>("SymbolsBoard").IsShown;
 
         private static bool Played(string sound) => Player.Lines.Contains("MasterAudio: play " + sound + " on Effects")
             || Player.Lines.Contains("MasterAudio: play " + sound + " on Voice");
-
-        private static void SetLevel(GameData.TYPE_LEVEL type)
-        {
-            GameData.Instance.listlockedLevelInfo[1] = type;
-            GameData.Instance.listLockedSocialSymbol[1] = new LockedSocialSymbol(type, 2);
-        }
 
         [Fact]
         public void TheBoardShowsTheNamesAndPicturePlacesOfDoneLettersAndLocksOnASocialLevel()
@@ -97,7 +89,7 @@ namespace Tests
         [Fact]
         public void NextAndPreviousWrapBackGoesToTheBoardAndHomeToTheMenu()
         {
-            SetLevel(GameData.TYPE_LEVEL.FREE);
+            SetLevel(2, GameData.TYPE_LEVEL.FREE);
             Load("Minigame2");
             Do("click BtnZ", "wait 1", "click Next", "wait 1");
             Assert.Equal("anim_Aa_intro", Anim(Spine()));
@@ -117,7 +109,7 @@ namespace Tests
         [InlineData("Prev", null, null, "A", "Z")]
         public void TheDemoOpensOnAAndSendsTheChildToTheAccessMenuPastItsLetters(string step, string step2, string step3, string last, string beyond)
         {
-            SetLevel(GameData.TYPE_LEVEL.DEMO_IAP);
+            SetLevel(2, GameData.TYPE_LEVEL.DEMO_IAP);
             Load("Minigame2");
             Do("wait 0.1");
             Assert.False(BoardShown);
