@@ -9,14 +9,18 @@ namespace Example
     {
         public static GameObject Build()
         {
-            Transform canvas = Kit.Canvas("Loader");
-            canvas.GetComponent<Canvas>().sortingOrder = 100;
-            Image bg = Kit.Ui<Image>("LoaderScreen", canvas, 0f, 0f, Screen.width, Screen.height);
+            LoaderScreen screen = Fader("Loader", 100, "LoaderScreen", 0f, 0f, 0.5f);
+            GameObject canvas = screen.transform.parent.gameObject;
+            canvas.AddComponent<Loader>().Set("_screen", screen);
+            return canvas;
+        }
+
+        /// <summary>A canvas in the given sorting order with a LoaderScreen fader on a full-screen image at (x, y).</summary>
+        public static LoaderScreen Fader(string canvas, int order, string image, float x, float y, float fadeTime)
+        {
+            Image bg = Kit.Ui<Image>(image, Kit.Canvas(canvas, order), x, y, Screen.width, Screen.height);
             bg.sprite = Kit.Sprite("loader_bg");
-            LoaderScreen screen = bg.gameObject.AddComponent<LoaderScreen>();
-            screen.Set("_bg", bg).Set("_fadeTime", 0.5f);
-            canvas.gameObject.AddComponent<Loader>().Set("_screen", screen);
-            return canvas.gameObject;
+            return bg.gameObject.AddComponent<LoaderScreen>().Set("_bg", bg).Set("_fadeTime", fadeTime);
         }
     }
 }

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using Assets.Scripts.Gui.MinigamesGui;
 using Assets.Scripts.Minigames.Levels;
 using Assets.Scripts.Minigames.MinigamesController;
@@ -38,40 +37,30 @@ namespace Example
                 .Set("_bonusPrefabs", new List<GameObject> { Player.Asset(() => BonusPrefab<Bonus>("Bonus")) })
                 .Set("_flyingBonusPrefabs", new List<GameObject> { Player.Asset(() => BonusPrefab<FlyingBonus>("FlyingBonus")) });
 
-            Transform boardCanvas = Kit.Canvas("SymbolsBoardGui");
-            SymbolsBoardGui boardGui = boardCanvas.gameObject.AddComponent<SymbolsBoardGui>();
-            boardGui.Set("_minigameController", controller);
-            Kit.Button("Home", boardCanvas, 80f, 720f, boardGui.BackToMenu);
-            SymbolsBoardA board = SymbolsBoard(minigameId, boardGui);
+            SymbolsBoardA board = SymbolsBoard(minigameId, Kit.BoardGui<SymbolsBoardGui>(controller));
 
             Transform writingCanvas = WorldCanvas("WritingBoardGui");
             WritingBoardGuiA writingGui = writingCanvas.gameObject.AddComponent<WritingBoardGuiA>();
             writingGui.Set("_minigameController", controller).Set("_bonusBank", Bank(writingCanvas));
-            Kit.Button("Home", writingCanvas, -580f, 420f, writingGui.BackToMenu);
-            Kit.Button("Back", writingCanvas, -580f, 330f, writingGui.BackToSymbolsBoard);
-            Kit.Button("Help", writingCanvas, -580f, 240f, writingGui.ShowHelp);
-            Kit.Button("Prev", writingCanvas, -400f, -420f, writingGui.PreviousSymbol);
-            Kit.Button("Restart", writingCanvas, 0f, -420f, writingGui.Restart);
-            Kit.Button("Next", writingCanvas, 400f, -420f, writingGui.NextSymbol);
+            Kit.WritingButtons(writingGui, "Restart", (-580f, 420f), (-580f, 330f), (-400f, -420f), (0f, -420f), (400f, -420f));
+            Kit.Button("Help", writingCanvas, -580f, 240f, writingGui.ShowHelp).transform.SetSiblingIndex(3); // under Back
 
             WritingBoardA writingBoard = Kit.Add<WritingBoardA>("WritingBoard");
             writingBoard.Set("_gui", writingGui).Set("_writingHandler", Handler(writingBoard.transform));
 
-            Transform help = Kit.Canvas("HelpScreen");
-            help.GetComponent<Canvas>().sortingOrder = 10;
+            Transform help = Kit.Canvas("HelpScreen", 10);
             HelpScreen helpScreen = help.gameObject.AddComponent<HelpScreen>();
             Kit.Ui<Image>("HelpPicture", help, 512f, 420f, 600f, 400f).sprite = Kit.Sprite("help_picture");
             Kit.Button("HelpContinue", help, 512f, 150f, helpScreen.ContinueClick);
 
-            Transform medal = Kit.Canvas("MedalScreen");
-            medal.GetComponent<Canvas>().sortingOrder = 10;
+            Transform medal = Kit.Canvas("MedalScreen", 10);
             MedalScreen medalScreen = medal.gameObject.AddComponent<MedalScreen>();
             medalScreen.Set("_medalImage", Kit.Ui<Image>("Medal", medal, 512f, 420f, 300f, 300f))
                 .Set("_medalSprites", new List<Sprite> { Kit.Sprite("medal_bronze"), Kit.Sprite("medal_silver"), Kit.Sprite("medal_gold") });
             Kit.Button("MedalContinue", medal, 512f, 150f, medalScreen.ContinueClick);
 
             ThankYouScreen thanks = Kit.Add<ThankYouScreen>("ThankYouScreen");
-            Kit.Add<SpriteRenderer>("Thanks", thanks.transform).sprite = Kit.Sprite("thank_you", 6f, 3f);
+            Kit.Renderer("Thanks", thanks.transform, "thank_you", 6f, 3f);
             ThankCandyPosition candy = Kit.Add<ThankCandyPosition>("Butterfly", thanks.transform);
             candy.transform.position = new Vector3(-4f, -3f, 0f);
             candy.CandyPosition = new Vector3(3f, 2f, 0f);
@@ -81,30 +70,25 @@ namespace Example
             controller.Set("_minigameId", minigameId).Set("_symbolsManager", symbols).Set("_baseSymbolsBoard", board)
                 .Set("_baseWritingBoard", writingBoard).Set("_medalScreen", medalScreen).Set("_tyScreen", thanks)
                 .Set("_helpScreen", helpScreen);
-            foreach (GameObject root in Player.Roots())
-            {
-                Kit.Defaults(root);
-            }
         }
 
         /// <summary>The writing handler of a writing board, with its stroke dots and hint marker.</summary>
         internal static WritingHandler Handler(Transform board)
         {
             WritingHandler handler = Kit.Add<WritingHandler>("Writing", board);
-            SpriteRenderer hint = Kit.Add<SpriteRenderer>("Hint", handler.transform);
-            hint.sprite = Kit.Sprite("hint_marker", 0.4f, 0.4f);
-            hint.gameObject.SetActive(false);
-            return handler.Set("_dotSprite", Kit.Sprite("stroke_dot", 0.2f, 0.2f)).Set("_hintMarker", hint.gameObject);
+            GameObject hint = Kit.Renderer("Hint", handler.transform, "hint_marker", 0.4f, 0.4f).gameObject;
+            hint.SetActive(false);
+            return handler.Set("_dotSprite", Kit.Sprite("stroke_dot", 0.2f, 0.2f)).Set("_hintMarker", hint);
         }
 
         private static SymbolsBoardA SymbolsBoard(int minigameId, SymbolsBoardGui gui)
         {
             SymbolsBoardA board = Kit.Add<SymbolsBoardA>("SymbolsBoard");
             var colors = new SymbolButtonColorsManager();
-            IList items = List(typeof(SymbolButtonColorsManager), "ItemData");
+            IList items = Kit.List(typeof(SymbolButtonColorsManager), "ItemData");
             foreach (Color color in Palette)
             {
-                items.Add(Item(items, "_color", color));
+                items.Add(Kit.Item(items, "_color", color));
             }
             colors.Set("_items", items);
             List<string> ids = TracingSymbols.Ids(minigameId);
@@ -123,20 +107,16 @@ namespace Example
         {
             GameObject go = Kit.Go("Btn" + id, board);
             go.transform.localPosition = position;
-            SpriteRenderer shadow = Kit.Add<SpriteRenderer>("Shadow", go.transform);
-            shadow.sprite = Kit.Sprite("button_shadow", 1.6f, 0.5f);
+            SpriteRenderer shadow = Kit.Renderer("Shadow", go.transform, "button_shadow", 1.6f, 0.5f);
             shadow.color = new Color(0f, 0f, 0f, 0.5f);
             Transform colored = Kit.Go("Colored", go.transform).transform;
-            SpriteRenderer body = Kit.Add<SpriteRenderer>("Body", colored);
-            body.sprite = Kit.Sprite("button", 1.8f, 1.8f);
-            Kit.Add<SpriteRenderer>("Label", colored).sprite = Kit.Sprite("label_" + id);
-            SpriteRenderer done = Kit.Add<SpriteRenderer>("Done", colored);
-            done.sprite = Kit.Sprite("checkmark", 0.6f, 0.6f);
-            SpriteRenderer locked = Kit.Add<SpriteRenderer>("Lock", go.transform);
-            locked.sprite = Kit.Sprite("lock", 0.8f, 0.8f);
-            go.AddComponent<SymbolButtonA>().Set("_symbolId", id).Set("_isLock", locked.gameObject).Set("_coloredTransform", colored)
+            SpriteRenderer body = Kit.Renderer("Body", colored, "button", 1.8f, 1.8f);
+            Kit.Renderer("Label", colored, "label_" + id);
+            GameObject done = Kit.Renderer("Done", colored, "checkmark", 0.6f, 0.6f).gameObject;
+            GameObject locked = Kit.Renderer("Lock", go.transform, "lock", 0.8f, 0.8f).gameObject;
+            go.AddComponent<SymbolButtonA>().Set("_symbolId", id).Set("_isLock", locked).Set("_coloredTransform", colored)
                 .Set("_shadowTransform", shadow.transform).Set("_spritesToColor", new List<SpriteRenderer> { body })
-                .Set("_isDoneCheckmark", done.gameObject);
+                .Set("_isDoneCheckmark", done);
         }
 
         private static BonusBank Bank(Transform canvas)
@@ -144,10 +124,10 @@ namespace Example
             Image image = Kit.Ui<Image>("BonusBank", canvas, 560f, 400f, 150f, 150f);
             image.sprite = Kit.Sprite("bank_empty");
             Text amount = Kit.Ui<Text>("Amount", image.transform, 0f, -100f, 150f, 50f);
-            IList sprites = List(typeof(BonusBank), "FullnessSprite");
+            IList sprites = Kit.List(typeof(BonusBank), "FullnessSprite");
             foreach (BonusBank.Fullness fullness in Enum.GetValues(typeof(BonusBank.Fullness)))
             {
-                sprites.Add(Item(sprites, "_fullness", fullness).Set("_sprite", Kit.Sprite("bank_" + fullness.ToString().ToLower())));
+                sprites.Add(Kit.Item(sprites, "_fullness", fullness).Set("_sprite", Kit.Sprite("bank_" + fullness.ToString().ToLower())));
             }
             return image.gameObject.AddComponent<BonusBank>().Set("_image", image).Set("_amountTxt", amount).Set("_fullnessSprites", sprites);
         }
@@ -173,8 +153,7 @@ namespace Example
             var renderers = new List<SpriteRenderer>();
             foreach (string part in new[] { "Body", "LeftWing", "RightWing" })
             {
-                renderers.Add(Kit.Add<SpriteRenderer>(part, go.transform));
-                renderers[renderers.Count - 1].sprite = Kit.Sprite("butterfly_" + part.ToLower(), 0.4f, 0.4f);
+                renderers.Add(Kit.Renderer(part, go.transform, "butterfly_" + part.ToLower(), 0.4f, 0.4f));
             }
             return go.AddComponent<ButterflyControl>().Set("body", renderers[0]).Set("leftWing", renderers[1]).Set("rightWing", renderers[2])
                 .Set("animator", go.AddComponent<Animator>()).Set("bodiesPalette", new[] { Palette[0], Palette[5] })
@@ -188,17 +167,6 @@ namespace Example
             rect.localScale = new Vector3(0.01f, 0.01f, 1f);
             rect.gameObject.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
             return rect;
-        }
-
-        /// <summary>An empty list of a component's private serializable item class, as the inspector holds it.</summary>
-        internal static IList List(Type owner, string itemClass)
-        {
-            return (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(owner.GetNestedType(itemClass, BindingFlags.NonPublic)));
-        }
-
-        internal static object Item(IList list, string field, object value)
-        {
-            return Activator.CreateInstance(list.GetType().GetGenericArguments()[0], true).Set(field, value);
         }
     }
 }

@@ -1,10 +1,8 @@
 // The scenes of the letter tracing minigames (controller B): Minigame3 (capitals) and Minigame4 (small letters). The
 // symbols board with its 26 letter buttons (stars, lock) and GUI (total progress), the writing board with its note
 // lines, picture and GUI, the letters and their data (word, picture), and the letter win screen.
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using Assets.Scripts.Game;
 using Assets.Scripts.Gui.MinigamesGui;
 using Assets.Scripts.Minigames.Levels;
@@ -35,16 +33,15 @@ namespace Example
             SymbolsManager symbols = Kit.Add<SymbolsManager>("Symbols");
             symbols.Set("_symbolPrefabs", TracingLetters.Prefabs(minigameId));
 
-            Transform boardCanvas = Kit.Canvas("SymbolsBoardGui");
-            Image bar = Kit.Ui<Image>("TotalProgress", boardCanvas, 512f, 720f, 400f, 30f);
+            SymbolsBoardGuiB boardGui = Kit.BoardGui<SymbolsBoardGuiB>(controller);
+            Image bar = Kit.Ui<Image>("TotalProgress", boardGui.transform, 512f, 720f, 400f, 30f);
+            bar.transform.SetSiblingIndex(0); // above Home
             Image fill = Kit.Ui<Image>("ProgressFill", bar.transform, 0f, 0f, 400f, 30f);
-            SymbolsBoardGuiB boardGui = boardCanvas.gameObject.AddComponent<SymbolsBoardGuiB>();
-            boardGui.Set("_minigameController", controller).Set("_totalProgress", bar.gameObject.AddComponent<TotalProgress>().Set("_fill", fill));
-            Kit.Button("Home", boardCanvas, 80f, 720f, boardGui.BackToMenu);
+            boardGui.Set("_totalProgress", bar.gameObject.AddComponent<TotalProgress>().Set("_fill", fill));
             SymbolsBoardB board = Kit.Add<SymbolsBoardB>("SymbolsBoard");
             var curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
-            board.Set("_gui", boardGui).Set("_minigameId", minigameId).Set("_bg", Sprite("Background", board.transform, "board_bg", 13f, 10f))
-                .Set("_jumpingLetterData", New(typeof(SymbolsBoardB), "JumpingLetterData").Set("_curve", curve));
+            board.Set("_gui", boardGui).Set("_minigameId", minigameId).Set("_bg", Kit.Renderer("Background", board.transform, "board_bg", 13f, 10f))
+                .Set("_jumpingLetterData", Kit.New(typeof(SymbolsBoardB), "JumpingLetterData").Set("_curve", curve));
             List<string> ids = TracingLetters.Ids(minigameId);
             for (int i = 0; i < ids.Count; i++)
             {
@@ -54,42 +51,34 @@ namespace Example
             Transform writingCanvas = Kit.Canvas("WritingBoardGui");
             WritingBoardGuiB writingGui = writingCanvas.gameObject.AddComponent<WritingBoardGuiB>();
             writingGui.Set("_minigameController", controller).Set("_symbolText", Kit.Ui<Text>("SymbolText", writingCanvas, 512f, 720f, 200f, 60f));
-            Kit.Button("Home", writingCanvas, 80f, 720f, writingGui.BackToMenu);
-            Kit.Button("Back", writingCanvas, 80f, 640f, writingGui.BackToSymbolsBoard);
-            Kit.Button("Prev", writingCanvas, 200f, 60f, writingGui.PreviousSymbol);
-            Kit.Button("Restart", writingCanvas, 512f, 60f, writingGui.Restart);
-            Kit.Button("Next", writingCanvas, 824f, 60f, writingGui.NextSymbol);
+            Kit.WritingButtons(writingGui, "Restart", (80f, 720f), (80f, 640f), (200f, 60f), (512f, 60f), (824f, 60f));
             WritingBoardB writingBoard = Kit.Add<WritingBoardB>("WritingBoard");
             Transform t = writingBoard.transform;
-            SpriteRenderer picture = Sprite("SymbolImage", t, null, 1f, 1f);
+            SpriteRenderer picture = Kit.Add<SpriteRenderer>("SymbolImage", t);
             writingBoard.Set("_gui", writingGui).Set("_writingHandler", MinigameAScene.Handler(t))
-                .Set("_bg", Sprite("Background", t, "writing_bg", 13f, 10f))
+                .Set("_bg", Kit.Renderer("Background", t, "writing_bg", 13f, 10f))
                 .Set("_noteLines", Kit.Add<NoteLines>("NoteLines", t).Set("_lineSprite", Kit.Sprite("note_line", 13f, 0.04f)))
-                .Set("_defaultNoteLinesData", New(typeof(WritingBoardB), "DefaultNoteLinesData").Set("_yPositions", new List<float> { 1.5f, 0f, -1.5f }))
-                .Set("_symbolImageData", New(typeof(WritingBoardB), "SymbolImageData").Set("_symbolImageTransform", picture.transform)
+                .Set("_defaultNoteLinesData", Kit.New(typeof(WritingBoardB), "DefaultNoteLinesData").Set("_yPositions", new List<float> { 1.5f, 0f, -1.5f }))
+                .Set("_symbolImageData", Kit.New(typeof(WritingBoardB), "SymbolImageData").Set("_symbolImageTransform", picture.transform)
                     .Set("_symbolImageRenderer", picture).Set("_pos2", new Vector2(5f, 3f)).Set("_boundsHeight2", 2f));
 
             controller.Set("_minigameId", minigameId).Set("_symbolsManager", symbols).Set("_baseSymbolsBoard", board)
                 .Set("_baseWritingBoard", writingBoard).Set("_symbolsData", Player.Asset(Data)).Set("_letterDoneScreen", WinScreen());
-            foreach (GameObject root in Player.Roots())
-            {
-                Kit.Defaults(root);
-            }
         }
 
         private static void LetterButton(string id, Transform board, Vector3 position)
         {
             GameObject go = Kit.Go("Btn" + id, board);
             go.transform.localPosition = position;
-            Sprite("Body", go.transform, "button", 1.6f, 1.6f);
-            Sprite("Label", go.transform, "label_" + id, 1f, 1f);
+            Kit.Renderer("Body", go.transform, "button", 1.6f, 1.6f);
+            Kit.Renderer("Label", go.transform, "label_" + id);
             var stars = new GameObject[3];
             for (int i = 0; i < 3; i++)
             {
-                stars[i] = Sprite("Star" + (i + 1), go.transform, "star", 0.4f, 0.4f).gameObject;
+                stars[i] = Kit.Renderer("Star" + (i + 1), go.transform, "star", 0.4f, 0.4f).gameObject;
                 stars[i].transform.localPosition = new Vector3((i - 1) * 0.45f, -0.65f, 0f);
             }
-            go.AddComponent<SymbolButtonB>().Set("_symbolId", id).Set("_isLock", Sprite("Lock", go.transform, "lock", 0.8f, 0.8f).gameObject)
+            go.AddComponent<SymbolButtonB>().Set("_symbolId", id).Set("_isLock", Kit.Renderer("Lock", go.transform, "lock", 0.8f, 0.8f).gameObject)
                 .Set("_star1Active", stars[0]).Set("_star2Active", stars[1]).Set("_star3Active", stars[2]);
         }
 
@@ -97,16 +86,16 @@ namespace Example
         private static SymbolsData Data()
         {
             var data = new SymbolsData { name = "SymbolsData" };
-            IList items = MinigameAScene.List(typeof(SymbolsData), "SymbolData");
+            IList items = Kit.List(typeof(SymbolsData), "SymbolData");
             for (int i = 0; i < Words.Length; i++)
             {
                 string word = Words[i].ToLower();
-                object item = MinigameAScene.Item(items, "_symbolId", ((char)('A' + i)).ToString()).Set("_name", Words[i]);
+                object item = Kit.Item(items, "_symbolId", ((char)('A' + i)).ToString()).Set("_name", Words[i]);
                 if ("AEIOU".IndexOf((char)('A' + i)) >= 0)
                 {
                     GroupedBounds vectorized = Kit.Add<GroupedBounds>("Picture" + Words[i]);
-                    Sprite("Body", vectorized.transform, "picture_" + word + "_body", 2f, 2f);
-                    Sprite("Top", vectorized.transform, "picture_" + word + "_top", 0.8f, 0.8f).transform.localPosition = new Vector3(0.3f, 1.3f, 0f);
+                    Kit.Renderer("Body", vectorized.transform, "picture_" + word + "_body", 2f, 2f);
+                    Kit.Renderer("Top", vectorized.transform, "picture_" + word + "_top", 0.8f, 0.8f).transform.localPosition = new Vector3(0.3f, 1.3f, 0f);
                     item.Set("_vectorized", vectorized.gameObject);
                 }
                 else
@@ -120,8 +109,7 @@ namespace Example
 
         private static LetterWinScreen WinScreen()
         {
-            Transform canvas = Kit.Canvas("LetterWinScreen");
-            canvas.GetComponent<Canvas>().sortingOrder = 10;
+            Transform canvas = Kit.Canvas("LetterWinScreen", 10);
             LetterWinScreen screen = canvas.gameObject.AddComponent<LetterWinScreen>();
             screen.Word = new List<GameObject>
             {
@@ -186,19 +174,6 @@ namespace Example
                 animation.AddClip(new AnimationClip { length = (float)clips[i + 1] }, (string)clips[i]);
             }
             return animation;
-        }
-
-        private static SpriteRenderer Sprite(string name, Transform parent, string sprite, float w, float h)
-        {
-            SpriteRenderer renderer = Kit.Add<SpriteRenderer>(name, parent);
-            renderer.sprite = sprite != null ? Kit.Sprite(sprite, w, h) : null;
-            return renderer;
-        }
-
-        /// <summary>An instance of a component's private serializable class, as the inspector holds it.</summary>
-        private static object New(Type owner, string nestedClass)
-        {
-            return Activator.CreateInstance(owner.GetNestedType(nestedClass, BindingFlags.NonPublic), true);
         }
     }
 }

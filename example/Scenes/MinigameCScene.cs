@@ -6,8 +6,6 @@ using Assets.Scripts.Minigames.Symbols.AnimLetter;
 using Assets.Scripts.Minigames.SymbolsBoard;
 using Assets.Scripts.Minigames.SymbolsBoard.SymbolButton;
 using UnityEngine;
-using UnityEngine.Hosting;
-using UnityEngine.UI;
 
 namespace Example
 {
@@ -18,13 +16,9 @@ namespace Example
             Kit.Camera();
             MinigameCController controller = Kit.Add<MinigameCController>("Controller");
 
-            Transform boardCanvas = Kit.Canvas("SymbolsBoardGui");
-            SymbolsBoardGui boardGui = boardCanvas.gameObject.AddComponent<SymbolsBoardGui>();
-            boardGui.Set("_minigameController", controller);
-            Kit.Button("Home", boardCanvas, 80f, 720f, boardGui.BackToMenu);
+            SymbolsBoardGui boardGui = Kit.BoardGui<SymbolsBoardGui>(controller);
 
-            SpriteRenderer bg = Kit.Add<SpriteRenderer>("SymbolsBoard");
-            bg.sprite = Kit.Sprite("board_bg", 13f, 10f);
+            SpriteRenderer bg = Kit.Renderer("SymbolsBoard", null, "board_bg", 13f, 10f);
             SymbolsBoardC board = bg.gameObject.AddComponent<SymbolsBoardC>();
             for (int i = 0; i < 26; i++)
             {
@@ -35,27 +29,12 @@ namespace Example
             AnimLettersGame game = Kit.Add<AnimLettersGame>("AnimLettersGame");
             game.Set("particles", Kit.Add<ParticleSystem>("TapParticles", game.transform));
 
-            Transform gameCanvas = Kit.Canvas("AnimLettersGameGui");
-            AnimLettersGameGui gui = gameCanvas.gameObject.AddComponent<AnimLettersGameGui>();
-            gui.Set("_minigameController", controller);
-            Kit.Button("Home", gameCanvas, 80f, 720f, gui.BackToMenu);
-            Kit.Button("Back", gameCanvas, 80f, 640f, gui.BackToSymbolsBoard);
-            Kit.Button("Prev", gameCanvas, 100f, 50f, gui.PreviousSymbol);
-            Kit.Button("Replay", gameCanvas, 512f, 50f, gui.Restart);
-            Kit.Button("Next", gameCanvas, 924f, 50f, gui.NextSymbol);
-
-            Transform loaderCanvas = Kit.Canvas("LoaderScreen");
-            loaderCanvas.GetComponent<Canvas>().sortingOrder = 50;
-            Image fade = Kit.Ui<Image>("Fade", loaderCanvas, 512f, 384f, Screen.width, Screen.height);
-            fade.sprite = Kit.Sprite("loader_bg");
-            LoaderScreen loader = fade.gameObject.AddComponent<LoaderScreen>().Set("_bg", fade).Set("_fadeTime", 0.3f);
+            var gui = Kit.Canvas("AnimLettersGameGui").gameObject.AddComponent<AnimLettersGameGui>().Set("_minigameController", controller);
+            Kit.WritingButtons(gui, "Replay", (80f, 720f), (80f, 640f), (100f, 50f), (512f, 50f), (924f, 50f));
+            LoaderScreen loader = LoaderPrefab.Fader("LoaderScreen", 50, "Fade", 512f, 384f, 0.3f);
 
             controller.Set("_minigameId", 2).Set("_baseSymbolsBoard", board).Set("_animLettersGame", game)
                 .Set("_animLettersGameGui", gui).Set("_loaderScreen", loader);
-            foreach (GameObject root in Player.Roots())
-            {
-                Kit.Defaults(root);
-            }
         }
 
         /// <summary>A letter button: its letter, the letter's name (shown once done), its picture and a lock.</summary>
@@ -63,16 +42,13 @@ namespace Example
         {
             GameObject go = Kit.Go("Btn" + id, board);
             go.transform.localPosition = position;
-            Kit.Add<SpriteRenderer>("Letter", go.transform).sprite = Kit.Sprite("letter_" + id, 1.4f, 1.4f);
-            SpriteRenderer name = Kit.Add<SpriteRenderer>("Name", go.transform);
-            name.sprite = Kit.Sprite("name_" + id, 1.4f, 0.4f);
+            Kit.Renderer("Letter", go.transform, "letter_" + id, 1.4f, 1.4f);
+            GameObject name = Kit.Renderer("Name", go.transform, "name_" + id, 1.4f, 0.4f).gameObject;
             name.transform.localPosition = new Vector3(0f, -0.8f, 0f);
             SymbolImageC picture = Kit.Add<SymbolImageC>("Picture", go.transform);
             picture.gameObject.AddComponent<SpriteRenderer>().sprite = Kit.Sprite("picture_" + id);
-            SpriteRenderer locked = Kit.Add<SpriteRenderer>("Lock", go.transform);
-            locked.sprite = Kit.Sprite("lock", 0.8f, 0.8f);
-            go.AddComponent<SymbolButtonC>().Set("_symbolId", id).Set("_isLock", locked.gameObject)
-                .Set("LetterName", name.gameObject).Set("SymbolImage", picture);
+            GameObject locked = Kit.Renderer("Lock", go.transform, "lock", 0.8f, 0.8f).gameObject;
+            go.AddComponent<SymbolButtonC>().Set("_symbolId", id).Set("_isLock", locked).Set("LetterName", name).Set("SymbolImage", picture);
         }
 
         public static void BuildTest()
@@ -82,10 +58,6 @@ namespace Example
             test.Set("sceneAnimation", LetterScenes.Build('A').GetComponent<SkeletonAnimation>());
             Transform canvas = Kit.Canvas("Gui");
             Kit.Button("Home", canvas, 80f, 720f, test.BtnHome);
-            foreach (GameObject root in Player.Roots())
-            {
-                Kit.Defaults(root);
-            }
         }
     }
 }

@@ -1,5 +1,7 @@
 // The scene registry of the build: every scene the game loads by name, and the assets Resources serves.
+using System;
 using DarkTonic.MasterAudio;
+using UnityEngine;
 using UnityEngine.Hosting;
 
 namespace Example
@@ -8,18 +10,18 @@ namespace Example
     {
         public static void Register()
         {
-            Player.RegisterScene("Menu", MenuScene.Build);
-            Player.RegisterScene("Camera", CameraScene.Build);
+            Scene("Menu", MenuScene.Build);
+            Scene("Camera", CameraScene.Build);
             foreach (int minigame in new[] { 1, 5, 6, 7, 8 })
             {
-                Player.RegisterScene("Minigame" + minigame, () => MinigameAScene.Build(minigame));
+                Scene("Minigame" + minigame, () => MinigameAScene.Build(minigame));
             }
             foreach (int minigame in new[] { 3, 4 })
             {
-                Player.RegisterScene("Minigame" + minigame, () => MinigameBScene.Build(minigame));
+                Scene("Minigame" + minigame, () => MinigameBScene.Build(minigame));
             }
-            Player.RegisterScene("Minigame2", MinigameCScene.Build);
-            Player.RegisterScene("LetterTest", MinigameCScene.BuildTest);
+            Scene("Minigame2", MinigameCScene.Build);
+            Scene("LetterTest", MinigameCScene.BuildTest);
             for (char letter = 'A'; letter <= 'Z'; letter++)
             {
                 char l = letter;
@@ -29,6 +31,19 @@ namespace Example
             Player.RegisterResource("Loader", LoaderPrefab.Build);
             // Clip lengths (seconds) the sound device plays; other clips last one second.
             MasterAudio.Lengths["btn_click"] = 0.2f;
+        }
+
+        /// <summary>A scene whose objects, once built, get the empty values Unity's serializer gives (Kit.Defaults).</summary>
+        private static void Scene(string name, Action build)
+        {
+            Player.RegisterScene(name, () =>
+            {
+                build();
+                foreach (GameObject root in Player.Roots())
+                {
+                    Kit.Defaults(root);
+                }
+            });
         }
     }
 }

@@ -157,9 +157,8 @@ namespace Example
 
         private static SpriteRenderer Sprite(string name, Transform parent, Vector2 position, string sprite)
         {
-            SpriteRenderer renderer = Kit.Add<SpriteRenderer>(name, parent);
+            SpriteRenderer renderer = Kit.Renderer(name, parent, sprite);
             renderer.transform.localPosition = position;
-            renderer.sprite = Kit.Sprite(sprite);
             return renderer;
         }
     }
