@@ -163,10 +163,10 @@ public class AnimLettersGame : MonoBehaviour
                 Debug.Log("HIT: " + hit.collider.name);
                 // Only Spine bounding-box colliders, whose names end in "_bb", count as tappable
                 // objects.
-                if (!m_IsSequencePlaying && hit.collider.name != null && hit.collider.name.EndsWith("_bb"))
+                if (hit.collider.name != null && hit.collider.name.EndsWith("_bb"))
                 {
-                	// Snaps to the intro's end before the object is handled; taps during a
-                	// sequence are ignored.
+                	// Stops any running sequence and snaps to the intro's end before the new
+                	// object is handled, so one tap also cancels the previous object's animation.
                 	SeekToIntroEnd();
                     activateObject(hit.collider.name);
                 }

@@ -143,7 +143,7 @@ public class GameData
 			if(fs != null && fs.Length > 0)
 			{
 				isLoaded = true;
-				try { json = JsonConvert.DeserializeObject<GameData>(fs); } catch (JsonException) { }
+				json = JsonConvert.DeserializeObject<GameData>(fs);
 				if(json == null)
 				{
 					PlayerPrefs.DeleteKey(version);
@@ -156,7 +156,7 @@ public class GameData
 			}
 			
 			
-			// Reached when nothing is stored or the stored JSON came back null or did not parse; then it has
+			// Reached when nothing is stored or the stored JSON came back null; a null result has
 			// already deleted the stored key.
 			if( json == null )
 			{

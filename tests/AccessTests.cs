@@ -161,14 +161,6 @@ namespace Tests
             Assert.Equal(1.2f, items.GetChild(4).localScale.x, 2);
             Do("press 0 -3", "down AdStrip", "up AdStrip", "release");
             Assert.Equal("OpenURL: http://127.0.0.1/ad/1", Player.Lines.Last());
-
-            for (int screen = 0; screen < 3; screen++)
-            {
-                AdManager.Instance.ScreenIsDone();
-            }
-            Assert.Equal(new[] { "Admob: interstitial loaded", "Admob: interstitial shown and closed", "Admob: interstitial loaded" },
-                Player.Lines.Where(l => l.StartsWith("Admob:")));
-            Assert.Contains("AdmobAdListener - OnDismissScreenInterstitial() Fired.", Player.Lines);
         }
 
         [Fact]

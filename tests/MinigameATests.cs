@@ -215,6 +215,8 @@ namespace Tests
             Assert.Equal("1", Current);
             Do("click Prev", "wait 2");
             Assert.Equal("10", Current);
+            Assert.Equal(new[] { "Admob: interstitial loaded", "Admob: interstitial shown and closed", "Admob: interstitial loaded" },
+                Player.Lines.Where(l => l.StartsWith("Admob:")));
 
             TraceParts(3);
             Do("wait 1.5");

@@ -60,7 +60,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ATapOnAnObjectRunsItsSequenceBackToTheIntrosEndIgnoresTapsMeanwhileAndReplayResets()
+        public void ATapOnAnObjectRunsItsSequenceAndATapMeanwhileCancelsItForTheTappedObjectsThenReplayResets()
         {
             Load("Minigame2");
             Do("click BtnA", "wait 5", "press -3 -2", "release");
@@ -68,12 +68,15 @@ namespace Tests
             Assert.True(Played("obj_ball") && game.IsPlayingSequence);
             Assert.Equal("bird,bird_shadow", Overridden(Spine()));
             Assert.Equal("anim_Aa_ball_in", Anim(Spine()));
-            Do("press 3 2", "release", "wait 5.8");
-            Assert.False(Played("obj_bird"));
-            Assert.Equal("anim_Aa_ball_in", Anim(Spine()));
-            Do("wait 0.4");
-            Assert.Equal("anim_Aa_ball_out", Anim(Spine()));
-            Do("wait 1.6");
+            Do("wait 1", "press 3 2", "release");
+            Assert.True(Played("obj_bird") && game.IsPlayingSequence);
+            Assert.Equal("", Overridden(Spine()));
+            Assert.Equal("anim_Aa_bird_in", Anim(Spine()));
+            Do("wait 4.2");
+            Assert.Equal("anim_Aa_bird_in", Anim(Spine()));
+            Do("wait 0.6");
+            Assert.Equal("anim_Aa_bird_out", Anim(Spine()));
+            Do("wait 3.2");
             Assert.False(game.IsPlayingSequence);
             Assert.Equal("anim_Aa_intro", Anim(Spine()));
             Assert.True(Spine().state.GetCurrent(0).time >= LetterScenes.IntroTime);

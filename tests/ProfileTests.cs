@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Minigames.Profile;
-using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Tests
@@ -67,19 +65,6 @@ namespace Tests
             Assert.Equal(new[] { 1, 2 }, data.listProfiles.Select(p => p.id));
             Assert.Same(data.listProfiles[1], data.currentProfile);
             Assert.Equal(3, GameProfile.Instance.GetStarsAmount(3, "B"));
-        }
-
-        [Fact]
-        public void ASaveThatDoesNotParseStartsFreshWithOneDefaultProfile()
-        {
-            PlayerPrefs.SetString("v_1.0.3", "{\"listProfiles\": [");
-            PlayerPrefs.Save();
-
-            Launch.Fresh();
-            GameData data = GameData.Instance;
-            Assert.Single(data.listProfiles);
-            Assert.Equal(GameSettings.defaultUserName, data.currentProfile.name);
-            Assert.Equal(8, data.listlockedLevelInfo.Count);
         }
 
         [Fact]

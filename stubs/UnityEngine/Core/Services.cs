@@ -43,7 +43,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -144,7 +143,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         G = 103
     }
 

@@ -1,6 +1,4 @@
-// Stand-in for UnityEngine's Color32 (RGBA with byte channels) and its conversions to and from Color.
-using System.Globalization;
-
+// Stand-in for UnityEngine's Color32 (RGBA with byte channels) and its conversion from Color.
 namespace UnityEngine
 {
     public struct Color32
@@ -35,19 +33,9 @@ namespace UnityEngine
             return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
         }
 
-        public static implicit operator Color(Color32 c)
-        {
-            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-
         private static byte ToByte(float channel)
         {
             return (byte)Mathf.RoundToInt(Mathf.Clamp01(channel) * 255f);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
         }
     }
 }

@@ -13,11 +13,5 @@ namespace UnityEngine
 
         /// <summary>Always of length 1 (or zero if built from a zero vector).</summary>
         public Vector3 direction { get; }
-
-        /// <summary>The point distance units along the ray.</summary>
-        public Vector3 GetPoint(float distance)
-        {
-            return origin + direction * distance;
-        }
     }
 }

@@ -22,8 +22,6 @@ namespace UnityEngine
         public float yMax => y + height;
 
         public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-        public Vector2 size => new Vector2(width, height);
-        public Vector2 position => new Vector2(x, y);
 
         /// <summary>True when the point lies inside; the min edges count, the max edges don't.</summary>
         public bool Contains(Vector2 point)

@@ -1,7 +1,3 @@
-using System.Collections.Generic;
-using Assets.Scripts.Minigames.Symbols;
-using UnityEngine;
-
 namespace Assets.ProductionScripts.Data
 {
     /// <summary>
@@ -9,17 +5,5 @@ namespace Assets.ProductionScripts.Data
     /// </summary>
     public interface ISymbol
     {
-        string Id { get; }
-        List<Transform> BonusPositions { get; }
-        void ResetSymbol();
-        void ShowView();
-        void HideView();
-        void ShowTracingParts(bool forAllSymbols = true);
-        void HideTracingParts();
-        bool IsDone();
-        TracingPart GetCurrentTracingPart();
-        void SetCurrentPartSucceeded();
-        TracingPart GetLastSucceededPart();
-        void SetAlpha(float a);
     }
 }

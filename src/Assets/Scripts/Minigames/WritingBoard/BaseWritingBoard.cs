@@ -102,13 +102,8 @@ namespace Assets.Scripts.Minigames.WritingBoard
         /// <summary>Fades the symbol out, then deactivates it.</summary>
         public IEnumerator HideCurrentSymbol()
         {
-            BaseSymbol symbol = _currentSymbol;
-            if (symbol == null)
-            {
-                yield break;
-            }
-            yield return StartCoroutine(Fade(symbol.SetAlpha));
-            symbol.gameObject.SetActive(false);
+            yield return StartCoroutine(Fade(_currentSymbol.SetAlpha));
+            _currentSymbol.gameObject.SetActive(false);
         }
 
         /// <summary>Alpha from 1 to 0 over the task hide time.</summary>

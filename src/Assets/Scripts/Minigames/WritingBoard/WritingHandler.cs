@@ -152,10 +152,6 @@ namespace Assets.Scripts.Minigames.WritingBoard
             IsTouching = true;
             _hintStartTime = -1f;
             TracingPart part = _symbol.GetCurrentTracingPart();
-            if (part == null)
-            {
-                return;
-            }
             _area = SymbolArea();
             IsOutOfArea = !_area.Contains(point);
             _way = part.GetWorldPoints();

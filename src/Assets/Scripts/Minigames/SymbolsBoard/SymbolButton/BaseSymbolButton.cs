@@ -29,10 +29,7 @@ namespace Assets.Scripts.Minigames.SymbolsBoard.SymbolButton
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (_board != null)
-            {
-                _board.OnButtonClick(this);
-            }
+            _board.OnButtonClick(this);
         }
 
         /// <summary>Back to the button's first look: transform, alpha, marks.</summary>
