@@ -214,6 +214,8 @@ namespace Example
                     return " order=" + canvas.sortingOrder;
                 case SkeletonAnimation spine:
                     return Spine(spine);
+                case Animation animation:
+                    return Clip(animation);
                 case BaseVertexEffect effect when effect.GetComponent<Graphic>() != null:
                     // The quad's corners as drawn: bottom-left, top-left, top-right, bottom-right.
                     return " corners=" + string.Join(",", effect.GetComponent<Graphic>().BuildVertices().ConvertAll(v => v.color.r.ToString("X2") + v.color.g.ToString("X2") + v.color.b.ToString("X2")));
@@ -229,6 +231,19 @@ namespace Example
             string text = entry == null ? " anim=none" : " anim=" + entry.Animation.Name + " " + Format(entry.time) + "/" + Format(entry.endTime) + " x" + Format(spine.timeScale);
             var overridden = spine.skeleton.Slots.FindAll(s => spine.GetMaterial(s) != spine.skeletonDataAsset.material).ConvertAll(s => s.Data.Name);
             return text + (overridden.Count > 0 ? " overridden=" + string.Join(",", overridden) : "");
+        }
+
+        /// <summary>The clip a legacy Animation is playing, if any.</summary>
+        private static string Clip(Animation animation)
+        {
+            foreach (AnimationState state in animation)
+            {
+                if (animation.IsPlaying(state.name))
+                {
+                    return " clip=" + state.name;
+                }
+            }
+            return "";
         }
 
         private static string Size(RectTransform rect)

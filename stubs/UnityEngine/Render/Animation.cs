@@ -1,9 +1,11 @@
-// Stand-in for UnityEngine's legacy Animation (plays named clips; a clip plays for its length in scene time).
+// Stand-in for UnityEngine's legacy Animation (plays named clips; a clip plays for its length in scene time;
+// enumerates its AnimationStates).
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Animation : Behaviour
+    public class Animation : Behaviour, IEnumerable
     {
         private List<AnimationState> _states = new List<AnimationState>();
         [System.NonSerialized] private AnimationState _playing;
@@ -55,5 +57,9 @@ namespace UnityEngine
             return isPlaying && _playing.name == name;
         }
 
+        public IEnumerator GetEnumerator()
+        {
+            return _states.GetEnumerator();
+        }
     }
 }
