@@ -217,6 +217,7 @@ namespace Tests
             Assert.Equal("10", Current);
             Assert.Equal(new[] { "Admob: interstitial loaded", "Admob: interstitial shown and closed", "Admob: interstitial loaded" },
                 Player.Lines.Where(l => l.StartsWith("Admob:")));
+            Assert.Contains("AdmobAdListener - OnDismissScreenInterstitial() Fired.", Player.Lines);
 
             TraceParts(3);
             Do("wait 1.5");

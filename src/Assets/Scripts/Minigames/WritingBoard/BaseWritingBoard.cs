@@ -102,8 +102,9 @@ namespace Assets.Scripts.Minigames.WritingBoard
         /// <summary>Fades the symbol out, then deactivates it.</summary>
         public IEnumerator HideCurrentSymbol()
         {
-            yield return StartCoroutine(Fade(_currentSymbol.SetAlpha));
-            _currentSymbol.gameObject.SetActive(false);
+            BaseSymbol symbol = _currentSymbol;
+            yield return StartCoroutine(Fade(symbol.SetAlpha));
+            symbol.gameObject.SetActive(false);
         }
 
         /// <summary>Alpha from 1 to 0 over the task hide time.</summary>
