@@ -84,10 +84,7 @@ public class ControlAnimation : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Unity does not call the lowercase name onDestroy.
-    /// </summary>
-    void onDestroy()
+    void OnDestroy()
     {
         gameObject.transform.localScale = initScale;
     }

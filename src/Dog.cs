@@ -158,7 +158,7 @@ public class Dog : PersonageBase
             {
                 randomPlaceAction();
             }
-            else if (runTimeout > runTime - animation.skeletonDataAsset.defaultMix / 2f && runTimeout > animation.skeletonDataAsset.defaultMix / 2f)
+            else if (runTimeout < runTime - animation.skeletonDataAsset.defaultMix / 2f && runTimeout > animation.skeletonDataAsset.defaultMix / 2f)
             {
                 isMoving = true;
             }

@@ -126,10 +126,10 @@ public class PersonageBase : MonoBehaviour
 			tempGameObject.SetActive (true);
 			temSymbol = tempGameObject.GetComponentInChildren<AnimSymbolBase> ();
 
-			// The count is not reset on a new type when under the limit, so it keeps growing
-			// across types until a different type resets it to 1.
 			if (this.curTypeSymbol == temSymbol.type) {
 				this.countMatchSymbol++;
+			} else {
+				this.countMatchSymbol = 1;
 			}
 
 			if (this.countMatchSymbol <= this.maxMatchSymbol) {

@@ -50,6 +50,8 @@ public class SpineMeshUtils : MonoBehaviour {
 	private void OnDestroy()
 	{
 		matOverrider.UnregisterSpineMeshUtils(spineAnimation);
+		foreach(Material overridenMaterial in cachedOverridenMaterials.Values)
+			Destroy(overridenMaterial);
 	}
 	
 	public Material GetOverridenMaterial(Spine.Slot slot, Material originalMaterial)

@@ -35,12 +35,16 @@ namespace Tests
         [Fact]
         public void PhotoIsStoredAsNonameWhenNoIdIsSet()
         {
-            Load("Camera");
-            Find<UnityCameraCapture>("CameraCapture").StoreCaptureId = null;
-            Do("click PlayCamera", "wait 0.1", "click MakePhoto");
+            foreach (string id in new[] { null, "" })
+            {
+                Load("Camera");
+                Find<UnityCameraCapture>("CameraCapture").StoreCaptureId = id;
+                Do("click PlayCamera", "wait 0.1", "click MakePhoto");
 
-            Assert.True(File.Exists(Path.Combine(DataPath, "capture_noname.jpg")));
-            Assert.NotNull(UnityCameraCapture.GetStoredTextureById(null));
+                Assert.True(File.Exists(Path.Combine(DataPath, "capture_noname.jpg")));
+                Assert.NotNull(UnityCameraCapture.GetStoredTextureById(id));
+                File.Delete(Path.Combine(DataPath, "capture_noname.jpg"));
+            }
         }
     }
 }

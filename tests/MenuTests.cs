@@ -62,6 +62,23 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterARestTheDogRunsOffAlsoAtSlowFrames()
+        {
+            Load("Menu");
+            SkeletonAnimation dog = Find<SkeletonAnimation>("Dog");
+            string before = null;
+            for (int frame = 0; !(dog.AnimationName == "run" && (before == "bow" || before == "tail")); frame++)
+            {
+                Assert.True(frame < 1000);
+                before = dog.AnimationName;
+                Player.Frame(0.15f);
+            }
+            float x = dog.transform.position.x;
+            Player.Run(1f, 0.15f);
+            Assert.NotEqual(x, dog.transform.position.x);
+        }
+
+        [Fact]
         public void ALevelTapPlaysAFreeOrDemoLevelAndOpensTheMenuOfALockedOne()
         {
             Load("Menu");

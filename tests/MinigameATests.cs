@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Gui.MinigamesGui;
 using Assets.Scripts.Minigames.MinigamesController;
 using Assets.Scripts.Minigames.Profile;
@@ -203,6 +204,8 @@ namespace Tests
         public void TheWritingScreenButtonsHelpWrapAroundRestartTheStepsAndLeave()
         {
             Load("Minigame1");
+            object task = typeof(WritingBoardA).GetField("_taskData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<WritingBoardA>("WritingBoard"));
+            task.Set("_symbolPos", new Vector2(0.5f, 0f));
             Do("click Btn10", "wait 3", "click Help");
             Assert.True(Active("HelpScreen"));
             Do("press -1.6 0.8", "move -1 1.5", "release");
@@ -224,6 +227,7 @@ namespace Tests
             Assert.False(Active("Fill"));
             Do("click Restart", "wait 0.1");
             Assert.True(Active("Fill"));
+            Assert.Equal(new Vector3(0.5f, 0f, 0f), Controller.CurrentSymbol.transform.localPosition);
             TraceParts(3);
             Do("wait 1.5");
             Assert.False(Active("Fill"));

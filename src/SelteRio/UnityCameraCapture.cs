@@ -43,11 +43,11 @@ namespace SelteRio {
 
         void Awake() {
             this.cachedDevices = WebCamTexture.devices;
-            this.baseRotation = this.previewRawImage.transform.rotation;
 
             if (this.previewRawImage == null) {
                 Debug.LogError("Please set preview texture. This is mandatory field");
             }
+            this.baseRotation = this.previewRawImage.transform.rotation;
         }
 
         void Start() {
@@ -137,8 +137,7 @@ namespace SelteRio {
             byte[] jpgData = texture.EncodeToJPG();
             Debug.Log("Data length=" + jpgData.Length);
 
-            // Unlike the readers, an empty string id is used as is rather than mapped to "noname".
-            string fileName = string.Format("{0}/capture_{1}.jpg", Application.persistentDataPath, this.StoreCaptureId != null && this.StoreCaptureId != null ? this.StoreCaptureId : "noname");
+            string fileName = string.Format("{0}/capture_{1}.jpg", Application.persistentDataPath, !string.IsNullOrEmpty(this.StoreCaptureId) ? this.StoreCaptureId : "noname");
             System.IO.File.WriteAllBytes(fileName, jpgData);
 
             Debug.Log("Saved to: " + fileName);

@@ -91,6 +91,11 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.Stop();
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in _coroutines.ToArray())

@@ -133,8 +133,8 @@ namespace Assets.Scripts.Minigames.MinigamesController
 		private void Update()
 		{
 			// Pressing G finishes the current symbol at once. OnTaskDone reads _currentSymbol.Id,
-			// so this needs a loaded symbol.
-			if(Input.GetKeyUp(KeyCode.G))
+			// so the key does nothing while no symbol is loaded.
+			if(Input.GetKeyUp(KeyCode.G) && _currentSymbol != null)
 			{
 				StartCoroutine(OnTaskDone());
 				return;

@@ -34,14 +34,18 @@ namespace Assets.Scripts.Minigames.SymbolBonus
             while (!this.isStopAnimRequested)
             {
                 yield return new WaitForSeconds(UnityEngine.Random.Range(this.minTimeWait, this.maxTimeWait));
-                // A stop can be requested during the wait; checking here keeps a collected bonus
-                // from being set back to fly or idle.
+                // A stop can be requested during either wait; checking after each keeps a collected
+                // bonus from being set back to fly or idle.
                 if (this.isStopAnimRequested)
                 {
                     yield break;
                 }
                 this._butterfly.DoFly();
                 yield return new WaitForSeconds(this.animTime);
+                if (this.isStopAnimRequested)
+                {
+                    yield break;
+                }
                 this._butterfly.DoIdle();
             }
         }

@@ -232,9 +232,7 @@ namespace Assets.Scripts.Minigames.SymbolsBoard
             quatFrom = symbolButton.transform.rotation;
             quatTo = Quaternion.Euler(0f, 0f, 0f);
             Vector2 posTo = _selectedButtonAnimationData.MoveToPos;
-            // Read from the world position but written back as localPosition below, so the two
-            // only agree when the parent sits at the origin with no rotation or scale.
-            Vector2 posFrom = symbolButton.transform.position;
+            Vector2 posFrom = symbolButton.transform.localPosition;
             // Cast drops z; assigning the lerped Vector2 to localScale sets z to 0 for every frame
             // of the move.
             Vector2 scaleFrom = (Vector2)symbolButton.transform.localScale;

@@ -25,6 +25,8 @@ namespace Assets.Scripts.Minigames.SymbolsBoard {
 
 		private List<BaseSymbolButton> listOpenButtons = new List<BaseSymbolButton>();
 
+		private Coroutine _jumpingLettersProcess;
+
 		
 		public SymbolsBoardB() {
 		}
@@ -171,9 +173,12 @@ namespace Assets.Scripts.Minigames.SymbolsBoard {
 			bgColor.a = 1.0f;
 			_bg.color = bgColor;
 			IsShown = true;
-			// A new jumping coroutine starts on every show. An older one ends only when it next
-			// checks IsShown and finds it false.
-			StartCoroutine(JumpingLettersProcess());
+			// A new jumping coroutine starts on every show; an older one still waiting is stopped
+			// first, so only one loop runs.
+			if (_jumpingLettersProcess != null) {
+				StopCoroutine(_jumpingLettersProcess);
+			}
+			_jumpingLettersProcess = StartCoroutine(JumpingLettersProcess());
 		}
 
 		protected override void BeforeHide() { 

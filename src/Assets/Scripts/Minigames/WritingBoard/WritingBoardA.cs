@@ -303,7 +303,7 @@ namespace Assets.Scripts.Minigames.WritingBoard
             _currentSymbol.ShowTracingParts(false);
             _currentSymbol.GetCurrentTracingPart().ShowEndings();
             _currentSymbol.GetCurrentTracingPart().LightDots(true);
-            _currentSymbol.transform.localPosition += new Vector3(_taskData.SymbolPos.x, _taskData.SymbolPos.y, 0f);
+            _currentSymbol.transform.localPosition = new Vector3(_taskData.SymbolPos.x, _taskData.SymbolPos.y, 0f);
             _currentSymbol.gameObject.SetActive(true);
             _writingHandler.OnCurrentPartSucceeded.AddListener(OnCurrentPartSucceeded);
             _writingHandler.OnSymbolIsDone.AddListener(OnSymbolIsDoneHandler);
@@ -316,8 +316,6 @@ namespace Assets.Scripts.Minigames.WritingBoard
             _currentSymbol.ShowTracingParts(true);
             _currentSymbol.GetCurrentTracingPart().ShowEndings();
             _currentSymbol.GetCurrentTracingPart().LightDots(true);
-            // Step 2 assigns the position outright while step 1 adds the offset to the current
-            // one, so repeating step 1 shifts the symbol further each time.
             _currentSymbol.transform.localPosition = _taskData.SymbolPos;
             _currentSymbol.gameObject.SetActive(true);
             _writingHandler.OnCurrentPartSucceeded.AddListener(OnCurrentPartSucceeded);

@@ -190,7 +190,7 @@ namespace Assets.Scripts.Minigames.WritingBoard
         {
             if (_currentSymbol == null || _currentSymbol.LinesYPositions.Count == 0)
             {
-                _noteLines.SetupLines(_defaultNoteLinesData.YPositions, _currentSymbol.transform.localScale.y);
+                _noteLines.SetupLines(_defaultNoteLinesData.YPositions, _currentSymbol == null ? 1f : _currentSymbol.transform.localScale.y);
             }
             else
             {
