@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Gui.MinigamesGui;
 using Assets.Scripts.Minigames.MinigamesController;
 using Assets.Scripts.Minigames.Profile;
@@ -204,8 +203,7 @@ namespace Tests
         public void TheWritingScreenButtonsHelpWrapAroundRestartTheStepsAndLeave()
         {
             Load("Minigame1");
-            object task = typeof(WritingBoardA).GetField("_taskData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find<WritingBoardA>("WritingBoard"));
-            task.Set("_symbolPos", new Vector2(0.5f, 0f));
+            Find<WritingBoardA>("WritingBoard").Set("_taskData", Kit.New(typeof(WritingBoardA), "TaskData").Set("_symbolPos", new Vector2(0.5f, 0f)));
             Do("click Btn10", "wait 3", "click Help");
             Assert.True(Active("HelpScreen"));
             Do("press -1.6 0.8", "move -1 1.5", "release");
