@@ -268,10 +268,10 @@ public class Menu : MonoBehaviour
         newObject.name = background.name;
         newObject.transform.SetParent(parent);
 
-        RectTransform newObjectP = newObject.GetComponent<RectTransform>();
-        newObjectP.localScale = new Vector3(1f, 1f, 1f);
-        newObjectP.anchoredPosition = new Vector2(0, 0);
-        newObjectP.sizeDelta = new Vector2(0, 0);
+        RectTransform newObjectRect = newObject.GetComponent<RectTransform>();
+        newObjectRect.localScale = new Vector3(1f, 1f, 1f);
+        newObjectRect.anchoredPosition = new Vector2(0, 0);
+        newObjectRect.sizeDelta = new Vector2(0, 0);
 
         return newObject;
     }
@@ -511,8 +511,7 @@ public class Menu : MonoBehaviour
             // This centres the row when not every slot is filled. With an item offset of 300 and 2
             // profiles, the row moves right by 150. The saved position is restored first, so the
             // shifts do not add up over repeated opens.
-            Vector2 currentPositionChoosingProfile = new Vector2(parentChoosingProfile.anchoredPosition.x + (shiftX / countProfile), parentChoosingProfile.anchoredPosition.y);
-            parentChoosingProfile.anchoredPosition = currentPositionChoosingProfile;
+            parentChoosingProfile.anchoredPosition = new Vector2(parentChoosingProfile.anchoredPosition.x + (shiftX / countProfile), parentChoosingProfile.anchoredPosition.y);
         }
     }
 
@@ -1056,7 +1055,7 @@ public class Menu : MonoBehaviour
             // PlayedLevel 3 gives purchase type value 2. OnSuccessPurchase reverses this, so type
             // 2 unlocks level 3 and hides listLockedLevel[2]. Reordering the enum would break both
             // directions.
-            PurchaseUtil.TYPE_PURCHASE typeDemo = (PurchaseUtil.TYPE_PURCHASE)((int)GamePropertyManager.Instance.PlayedLevel - 1);
+            PurchaseUtil.TYPE_PURCHASE typeDemo = (PurchaseUtil.TYPE_PURCHASE)(GamePropertyManager.Instance.PlayedLevel - 1);
             parentAreaAhead.SetActive(false);
             waitingScreen.SetActive(false);
             infoPopup.SetActive(false);
@@ -1128,7 +1127,7 @@ public class Menu : MonoBehaviour
         currentLevelFacebook.SetActive(false);
 
         _typePurchase = PurchaseUtil.TYPE_PURCHASE.LEVEL_ALL;
-        StartCoroutine(AnimateLoading());
+        StartCoroutine(FadeInAccessMenu());
     }
 
     public void openPurchaseLevelMenu(PurchaseUtil.TYPE_PURCHASE typePurchse, int levelPurchase)
@@ -1143,7 +1142,7 @@ public class Menu : MonoBehaviour
         infoAccessPanel.SetActive(false);
         _typePurchase = typePurchse;
         _levelNumber = levelPurchase;
-        StartCoroutine(AnimateLoading());
+        StartCoroutine(FadeInAccessMenu());
     }
 
     public void openLevelSocialMenu(PurchaseUtil.TYPE_PURCHASE typePurchse, int levelNumber)
@@ -1158,7 +1157,7 @@ public class Menu : MonoBehaviour
         infoAccessPanel.SetActive(false);
         _typePurchase = typePurchse;
         _levelNumber = levelNumber;
-        StartCoroutine(AnimateLoading());
+        StartCoroutine(FadeInAccessMenu());
     }
 
     private void CloseAccessMenu()
@@ -1292,8 +1291,7 @@ public class Menu : MonoBehaviour
         }
 
         waitingScreen.SetActive(false);
-        string text = "Failed Post";
-        ShowInfoPopup(text);
+        ShowInfoPopup("Failed Post");
     }
 
     public void OnUnlockSocialCancel()
@@ -1422,8 +1420,7 @@ public class Menu : MonoBehaviour
             else
             {
                 waitingScreen.SetActive(false);
-                string text = "You have not purchasing before. Purchase now!";
-                ShowInfoPopup(text);
+                ShowInfoPopup("You have not purchasing before. Purchase now!");
             }
         }
         else
@@ -1441,8 +1438,7 @@ public class Menu : MonoBehaviour
             else
             {
                 waitingScreen.SetActive(false);
-                string text = "You have not purchasing before. Purchase now!";
-                ShowInfoPopup(text);
+                ShowInfoPopup("You have not purchasing before. Purchase now!");
             }
         }
     }
@@ -1459,8 +1455,7 @@ public class Menu : MonoBehaviour
     private void OnRestoreFailed()
     {
         waitingScreen.SetActive(false);
-        string text = "Failed Restore";
-        ShowInfoPopup(text);
+        ShowInfoPopup("Failed Restore");
     }
 
     /// <summary>
@@ -1568,28 +1563,28 @@ public class Menu : MonoBehaviour
     /// seconds. At the end, the ad banner is hidden by its alpha rather than deactivated, and
     /// CloseAccessMenu sets it back to 1.
     /// </summary>
-    private IEnumerator AnimateLoading()
+    private IEnumerator FadeInAccessMenu()
     {
         accessMenu.SetActive(true);
         Tracking.TrackEvent("screen_access");
         float alpha = 0f;
-        CanvasGroup loadTextCg = accessMenu.GetComponent<CanvasGroup>();
+        CanvasGroup accessMenuGroup = accessMenu.GetComponent<CanvasGroup>();
         float t = 0;
         while (t < 1)
         {
             Color newColor = new Color(1, 1, 1, alpha);
             newColor.a = Mathf.Lerp(alpha, 1f, t);
             // The fade is skipped when there is no CanvasGroup, and the menu simply appears.
-            if (loadTextCg)
-            { loadTextCg.alpha = newColor.a; }
+            if (accessMenuGroup)
+            { accessMenuGroup.alpha = newColor.a; }
             yield return new WaitForEndOfFrame();
             t += Time.deltaTime * speedTransitionToAccessMenu;
         }
 
         Color endColor = new Color(1, 1, 1, 1f);
         endColor.a = Mathf.Lerp(alpha, 1f, 1);
-        if (loadTextCg)
-        { loadTextCg.alpha = endColor.a; }
+        if (accessMenuGroup)
+        { accessMenuGroup.alpha = endColor.a; }
 
         ads.GetComponent<CanvasGroup>().alpha = 0f;
     }
