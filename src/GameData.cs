@@ -50,18 +50,18 @@ public class GameData
 	{	
 		BuildSettingAsset buildSetting = Resources.Load("BuildConfigAsset") as BuildSettingAsset;
 		List<TYPE_LEVEL> listLevels = new List<TYPE_LEVEL>();
-		int num = 1;
-		foreach(TYPE_LEVEL dt in buildSetting.listLockedLevelInfo)
+		int numLevel = 1;
+		foreach(TYPE_LEVEL levelType in buildSetting.listLockedLevelInfo)
 		{
-			listLevels.Add(dt);
-			// This check is always true for num >= 1, so every build-asset entry gets a
+			listLevels.Add(levelType);
+			// This check is always true for numLevel >= 1, so every build-asset entry gets a
 			// LockedSocialSymbol. An entry list longer than listSymbolsInGame throws inside the
 			// LockedSocialSymbol constructor.
-			if(num > 0 || num <= GameSettings.listSymbolsInGame.Count)
+			if(numLevel > 0 || numLevel <= GameSettings.listSymbolsInGame.Count)
 			{
-				LockedSocialSymbol lss = new LockedSocialSymbol(dt, num);
+				LockedSocialSymbol lss = new LockedSocialSymbol(levelType, numLevel);
 				listLockedSocialSymbol.Add(lss);
-				num++;
+				numLevel++;
 			}
 		}
 		listlockedLevelInfo = listLevels;
@@ -137,35 +137,35 @@ public class GameData
 		{
 			// The save lives under a single key named by version, so changing version starts every
 			// player from fresh defaults.
-			string fs = PlayerPrefs.GetString(version, null);
-			GameData json = null;
+			string savedJson = PlayerPrefs.GetString(version, null);
+			GameData data = null;
 
-			if(fs != null && fs.Length > 0)
+			if(savedJson != null && savedJson.Length > 0)
 			{
 				isLoaded = true;
-				json = JsonConvert.DeserializeObject<GameData>(fs);
-				if(json == null)
+				data = JsonConvert.DeserializeObject<GameData>(savedJson);
+				if(data == null)
 				{
 					PlayerPrefs.DeleteKey(version);
 					PlayerPrefs.Save();
 				}
 				else
 				{
-					instance = json;
+					instance = data;
 				}
 			}
 			
 			
 			// Reached when nothing is stored or the stored JSON came back null; a null result has
 			// already deleted the stored key.
-			if( json == null )
+			if( data == null )
 			{
 				// Cleared only for the fresh-default path, so the constructor adds the first
 				// profile and the level types from the build asset.
 				isLoaded = false;
-				json = new GameData();
+				data = new GameData();
 				
-				instance = json;
+				instance = data;
 
 				isSave = true;
 			}

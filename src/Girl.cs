@@ -160,8 +160,8 @@ public class Girl : PersonageBase
                 // catch with even odds.
                 if (rand > 100 - switchToCatchStandProbability)
                 {
-                    float arg = Random.Range(0f, 100f);
-                    if (arg < 50)
+                    float randState = Random.Range(0f, 100f);
+                    if (randState < 50)
                     {
                         SetState(GIRL_STATE.STAND);
                     }

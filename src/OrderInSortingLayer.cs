@@ -7,11 +7,11 @@ public class OrderInSortingLayer : MonoBehaviour
 	// Use this for initialization
 	void Start () {
         // The object must carry a Canvas, or the assignment below throws on Start.
-        var component = gameObject.GetComponent<Canvas>();
+        var canvas = gameObject.GetComponent<Canvas>();
 
 
         // Applied once at Start, so later edits to orderLayer have no effect.
-        component.sortingOrder = orderLayer;
+        canvas.sortingOrder = orderLayer;
 	}
 	
 	// Update is called once per frame
