@@ -6,7 +6,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = MathF.PI / 180f;
-        public const float Rad2Deg = 180f / MathF.PI;
+        public const float Rad2Deg = 1f / Deg2Rad;
         public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) => MathF.Abs(f);

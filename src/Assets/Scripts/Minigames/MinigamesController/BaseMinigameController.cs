@@ -336,15 +336,15 @@ namespace Assets.Scripts.Minigames.MinigamesController
                 _currentSymbolIndex--;
             }
 
-            string nextSymbolId = _baseSymbolsBoard.GetSymbolIdByIndex(_currentSymbolIndex);
+            string prevSymbolId = _baseSymbolsBoard.GetSymbolIdByIndex(_currentSymbolIndex);
 
-            checkPrevEndDemoMode(nextSymbolId);
+            checkPrevEndDemoMode(prevSymbolId);
             if (GameData.Instance.isDemo(_minigameId) && GamePropertyManager.Instance.IsNeedToShowAccessMenu)
             {
                 yield break;
             }
 
-            LoadSymbol(nextSymbolId);
+            LoadSymbol(prevSymbolId);
             checkStartedTask();
             yield return StartCoroutine(StartTask());
         }

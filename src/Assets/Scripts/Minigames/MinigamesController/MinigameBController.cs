@@ -347,12 +347,12 @@ namespace Assets.Scripts.Minigames.MinigamesController
 		
 		private void UpdateTotalProgress()
 		{
-			int bonusAmoun = _profile.GetBonusesAmount(_minigameId);
+			int bonusAmount = _profile.GetBonusesAmount(_minigameId);
 			// Each symbol can add up to 3 bonuses to the bank. For example, 10 symbols give a bank
 			// size of 30, and 15 bonuses show as 0.5. With zero symbols this divides by zero,
 			// giving NaN or infinity rather than an exception.
 			int fullBankSize = _symbolsManager.TotalSymbols * 3;
-			float progress = (float)bonusAmoun / (float)fullBankSize;
+			float progress = (float)bonusAmount / (float)fullBankSize;
 			
 			(_symbolsBoardB.Gui as SymbolsBoardGuiB).SetTotalProgress(progress);
 		}

@@ -214,7 +214,7 @@ namespace Assets.Scripts.Minigames.MinigamesController
             }
             else
             {
-                currLetterChar = (char)(currLetterChar + '\x0001');
+                currLetterChar = (char)(currLetterChar + 1);
                 this._currentLetter = string.Empty + currLetterChar;
             }
             if (GameData.Instance.isDemoExceptSocialSymbol(this._minigameId))
@@ -252,7 +252,7 @@ namespace Assets.Scripts.Minigames.MinigamesController
             }
             else
             {
-                currLetterChar = (char)(currLetterChar - '\x0001');
+                currLetterChar = (char)(currLetterChar - 1);
                 this._currentLetter = string.Empty + currLetterChar;
             }
             if (GameData.Instance.isDemoExceptSocialSymbol(this._minigameId))

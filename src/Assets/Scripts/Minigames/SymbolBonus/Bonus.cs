@@ -28,7 +28,7 @@ namespace Assets.Scripts.Minigames.SymbolBonus
         /// Flies the bonus to the bank over time seconds: along a quadratic Bezier through
         /// mediumPoint when one is given, otherwise in a straight line.
         /// </summary>
-        public IEnumerator Collected(BonusBank bonusBank, float time, Vector2? mediumPoint = new Vector2?())
+        public IEnumerator Collected(BonusBank bonusBank, float time, Vector2? mediumPoint = null)
         {
             this.Ismoving = true;
             if (this._bonusAnimator != null)
@@ -49,14 +49,14 @@ namespace Assets.Scripts.Minigames.SymbolBonus
                 currTime += Time.deltaTime;
                 // This ratio can overshoot 1 on the last frame; the position is snapped to destPos
                 // after the loop.
-                float deltaTime = currTime / time;
+                float normalizedTime = currTime / time;
                 if (useBezier)
                 {
-                    base.transform.position = Mathematics.Bezier2DPoint(deltaTime, points);
+                    base.transform.position = Mathematics.Bezier2DPoint(normalizedTime, points);
                 }
                 else
                 {
-                    base.transform.position = Vector2.Lerp(startPos, destPos, deltaTime);
+                    base.transform.position = Vector2.Lerp(startPos, destPos, normalizedTime);
                 }
                 yield return new WaitForEndOfFrame();
             }
@@ -71,7 +71,7 @@ namespace Assets.Scripts.Minigames.SymbolBonus
         /// plus 90. For example (0,1) gives 180.
         /// </summary>
         private float GetRotationFromInitialPosition() => 
-            ((Mathf.Atan2(this._initialPos.y, this._initialPos.x) * 57.29578f) + 90f);
+            ((Mathf.Atan2(this._initialPos.y, this._initialPos.x) * Mathf.Rad2Deg) + 90f);
 
         /// <summary>
         /// Moves the bonus from its offset to the symbol centre, with timing shaped by timingCurve.
@@ -89,8 +89,8 @@ namespace Assets.Scripts.Minigames.SymbolBonus
                     yield break;
                 }
                 currTime += Time.deltaTime;
-                float deltaTime = currTime / time;
-                base.transform.localPosition = Vector2.Lerp(this._initialPos, Vector2.zero, timingCurve.Evaluate(deltaTime));
+                float normalizedTime = currTime / time;
+                base.transform.localPosition = Vector2.Lerp(this._initialPos, Vector2.zero, timingCurve.Evaluate(normalizedTime));
                 yield return new WaitForEndOfFrame();
             }
             // Ends exactly at the centre, in idle, whatever the curve's last value was.

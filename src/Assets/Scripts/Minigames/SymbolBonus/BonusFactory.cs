@@ -21,8 +21,8 @@ namespace Assets.Scripts.Minigames.SymbolBonus
         public Bonus CreateBonus()
         {
             // The list must not be empty, or this index throws.
-            GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this._bonusPrefabs[this._lastBonusIndex]);
-            Bonus bonus = obj2.GetComponent<Bonus>();
+            GameObject bonusObject = UnityEngine.Object.Instantiate<GameObject>(this._bonusPrefabs[this._lastBonusIndex]);
+            Bonus bonus = bonusObject.GetComponent<Bonus>();
             this._lastBonusIndex++;
             // Wraps back to 0 after the last prefab; for example with 3 prefabs the order is 0, 1,
             // 2, 0.
@@ -35,8 +35,8 @@ namespace Assets.Scripts.Minigames.SymbolBonus
 
         public FlyingBonus CreateFlyingBonus()
         {
-            GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this._flyingBonusPrefabs[this._lastFlyingBonusIndex]);
-            FlyingBonus flyingBonus = obj2.GetComponent<FlyingBonus>();
+            GameObject flyingBonusObject = UnityEngine.Object.Instantiate<GameObject>(this._flyingBonusPrefabs[this._lastFlyingBonusIndex]);
+            FlyingBonus flyingBonus = flyingBonusObject.GetComponent<FlyingBonus>();
             this._lastFlyingBonusIndex++;
             if (this._lastFlyingBonusIndex == this._flyingBonusPrefabs.Count)
             {

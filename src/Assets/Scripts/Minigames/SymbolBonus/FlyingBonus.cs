@@ -57,8 +57,8 @@ namespace Assets.Scripts.Minigames.SymbolBonus
             base.transform.rotation = this._quaternion;
             // Rotates the start-to-end direction by _angle (degrees to radians) so the path weaves
             // around the straight line.
-            this._newDir.x = (this._moveDirection.x * Mathf.Cos(this._angle * 0.017453292f)) - (this._moveDirection.y * Mathf.Sin(this._angle * 0.017453292f));
-            this._newDir.y = (this._moveDirection.x * Mathf.Sin(this._angle * 0.017453292f)) + (this._moveDirection.y * Mathf.Cos(this._angle * 0.017453292f));
+            this._newDir.x = (this._moveDirection.x * Mathf.Cos(this._angle * Mathf.Deg2Rad)) - (this._moveDirection.y * Mathf.Sin(this._angle * Mathf.Deg2Rad));
+            this._newDir.y = (this._moveDirection.x * Mathf.Sin(this._angle * Mathf.Deg2Rad)) + (this._moveDirection.y * Mathf.Cos(this._angle * Mathf.Deg2Rad));
             this._newDir.Normalize();
             this._currDir = this._newDir;
             // After normalizing, X and Y take separate speeds in units per second.
@@ -84,8 +84,8 @@ namespace Assets.Scripts.Minigames.SymbolBonus
             this._moveData = moveData;
             base.transform.position = this._moveData.StartPosition;
             // A coin flip decides whether this butterfly draws over or under the buttons.
-            int num = (UnityEngine.Random.value <= 0.5) ? this._sortOrderOverButton : this._sortOrderUnderButton;
-            this._butterfly.SetSorting(this._sortingLayer, num);
+            int sortingOrder = (UnityEngine.Random.value <= 0.5) ? this._sortOrderOverButton : this._sortOrderUnderButton;
+            this._butterfly.SetSorting(this._sortingLayer, sortingOrder);
             this._butterfly.PaintToRandomColor();
             this._moveDirection = this._moveData.EndPosition - this._moveData.StartPosition;
         }

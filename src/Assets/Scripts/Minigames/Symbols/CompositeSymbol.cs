@@ -62,8 +62,7 @@ namespace Assets.Scripts.Minigames.Symbols
                 // ignored. For example, posX {-1, 1} with three children places the third at 0.
                 if(posX.Count > index)
                 {
-                    Vector3 pos = new Vector3(posX[index], 0, 0);
-                    _symbols[index].transform.localPosition = pos;
+                    _symbols[index].transform.localPosition = new Vector3(posX[index], 0, 0);
                 }
                 else
                 {

@@ -262,11 +262,11 @@ namespace Assets.Scripts.Minigames.WritingBoard
         public IEnumerator CollectBonuses()
         {
             Vector2 bankPos = (Vector2)(_gui as WritingBoardGuiA).BonusBank.transform.position;
-            Vector2 tmp = bankPos / 2f;
+            Vector2 halfBankPos = bankPos / 2f;
             // Rotates the half-vector to the bank by -90 degrees and adds it back, giving its
             // direction turned 45 degrees clockwise; e.g. bank at (4,0) gives half (2,0) and
             // (2,-2). Only the direction is kept.
-            Vector2 perpendicular = new Vector2(tmp.x + tmp.y, tmp.y - tmp.x);
+            Vector2 perpendicular = new Vector2(halfBankPos.x + halfBankPos.y, halfBankPos.y - halfBankPos.x);
             // Control point for the curved flight, taken from the world origin rather than from
             // each bonus, so all bonuses share one middle point.
             Vector2 mediumPoint = perpendicular.normalized * _symbolBonusData.DistanceOfPerpendicularForMiddlePoint;

@@ -232,8 +232,8 @@ namespace Assets.Scripts.Minigames.WritingBoard
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                float deltaTime = currTime / endTime;
-                tr.SetXYScale(Vector2.Lerp(scaleFrom, scaleTo, deltaTime));
+                float normalizedTime = currTime / endTime;
+                tr.SetXYScale(Vector2.Lerp(scaleFrom, scaleTo, normalizedTime));
                 yield return new WaitForEndOfFrame();
             }
             tr.SetXYScale(scaleTo);
@@ -248,9 +248,9 @@ namespace Assets.Scripts.Minigames.WritingBoard
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                float deltaTime = currTime / endTime;
-                tr.SetXYScale(Vector2.Lerp(scaleFrom, scaleTo, deltaTime));
-                tr.localPosition = Vector2.Lerp(_symbolImageData.Pos0, _symbolImageData.Pos2, deltaTime);
+                float normalizedTime = currTime / endTime;
+                tr.SetXYScale(Vector2.Lerp(scaleFrom, scaleTo, normalizedTime));
+                tr.localPosition = Vector2.Lerp(_symbolImageData.Pos0, _symbolImageData.Pos2, normalizedTime);
                 yield return new WaitForEndOfFrame();
             }
             tr.SetXYScale(scaleTo);
@@ -271,8 +271,8 @@ namespace Assets.Scripts.Minigames.WritingBoard
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                float normaleTime = currTime / endTime;
-                SetSymbolImageAlpha(1f - normaleTime);
+                float normalizedTime = currTime / endTime;
+                SetSymbolImageAlpha(1f - normalizedTime);
                 yield return new WaitForEndOfFrame();
             }
             SetSymbolImageAlpha(0f);
@@ -293,8 +293,8 @@ namespace Assets.Scripts.Minigames.WritingBoard
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                float normaleTime = currTime / endTime;
-                _currentSymbol.transform.localPosition = Vector2.Lerp(_taskData.Pos0, _taskData.Pos1, normaleTime);
+                float normalizedTime = currTime / endTime;
+                _currentSymbol.transform.localPosition = Vector2.Lerp(_taskData.Pos0, _taskData.Pos1, normalizedTime);
                 yield return new WaitForEndOfFrame();
             }
             yield return 0;
@@ -315,8 +315,8 @@ namespace Assets.Scripts.Minigames.WritingBoard
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                float normaleTime = currTime / endTime;
-                _currentSymbol.transform.localPosition = Vector2.Lerp(posFrom, _taskData.Pos2, normaleTime);
+                float normalizedTime = currTime / endTime;
+                _currentSymbol.transform.localPosition = Vector2.Lerp(posFrom, _taskData.Pos2, normalizedTime);
                 yield return new WaitForEndOfFrame();
             }
             yield return 0;
@@ -337,8 +337,8 @@ namespace Assets.Scripts.Minigames.WritingBoard
             while (currTime < endTime)
             {
                 currTime += Time.deltaTime;
-                float normaleTime = currTime / endTime;
-                _currentSymbol.transform.localPosition = Vector2.Lerp(posFrom, _taskData.Pos3, normaleTime);
+                float normalizedTime = currTime / endTime;
+                _currentSymbol.transform.localPosition = Vector2.Lerp(posFrom, _taskData.Pos3, normalizedTime);
                 yield return new WaitForEndOfFrame();
             }
             yield return 0;

@@ -240,9 +240,9 @@ namespace Assets.Scripts.Minigames.WritingBoard
             var dot = new GameObject("Dot");
             dot.transform.SetParent(_stroke.transform, false);
             dot.transform.position = point;
-            SpriteRenderer sprite = dot.AddComponent<SpriteRenderer>();
-            sprite.sprite = _dotSprite;
-            sprite.color = _strokeColor;
+            SpriteRenderer dotRenderer = dot.AddComponent<SpriteRenderer>();
+            dotRenderer.sprite = _dotSprite;
+            dotRenderer.color = _strokeColor;
             _lastDot = point;
         }
 
