@@ -287,8 +287,7 @@ public class ScrollCentered : MonoBehaviour
 				needToWaitFrame = true;
 				updateListItems ();
 
-				Vector2 currentPositionItemsRoot = ItemsRoot.anchoredPosition;
-				Vector2 prevPositionItemsRoot = new Vector2 (currentPositionItemsRoot.x, ItemsRoot.anchoredPosition.y);
+				Vector2 prevPositionItemsRoot = ItemsRoot.anchoredPosition;
 				List<GameObject> listItemsGameobject = new List<GameObject> ();
 				for (int i = 0; i < elementsCount; i++) {
 					Transform item = listItems [i];
@@ -319,8 +318,7 @@ public class ScrollCentered : MonoBehaviour
 				needToWaitFrame = true;
 				updateListItems ();
 
-				Vector2 prevPosition = ItemsRoot.anchoredPosition;
-				Vector2 currentPosition = new Vector2 (prevPosition.x, ItemsRoot.anchoredPosition.y);
+				Vector2 currentPosition = ItemsRoot.anchoredPosition;
 				List<GameObject> listItemsGameobject = new List<GameObject> ();
 				for (int i = 0; i < elementsCount; i++) {
 					Transform item = listItems [i];
@@ -360,8 +358,7 @@ public class ScrollCentered : MonoBehaviour
 	{
 		isShifting = true;
 		while (ItemsRoot.anchoredPosition.x + 1 < newPosition) {
-			Vector2 prevPosition = ItemsRoot.anchoredPosition;
-			Vector2 currentPosition = new Vector2 (prevPosition.x, ItemsRoot.anchoredPosition.y);
+			Vector2 currentPosition = ItemsRoot.anchoredPosition;
 
 			Vector2 posNew = new Vector2 (newPosition, ItemsRoot.anchoredPosition.y);
 			// Eases a fraction speed * deltaTime of the remaining distance per frame; the loop
@@ -379,8 +376,7 @@ public class ScrollCentered : MonoBehaviour
 	{
 		isShifting = true;
 		while (ItemsRoot.anchoredPosition.x - 1 > newPosition) {
-			Vector2 prevPosition = ItemsRoot.anchoredPosition;
-			Vector2 currentPosition = new Vector2 (prevPosition.x, ItemsRoot.anchoredPosition.y);
+			Vector2 currentPosition = ItemsRoot.anchoredPosition;
 
 			Vector2 posNew = new Vector2 (newPosition, ItemsRoot.anchoredPosition.y);
 			Vector2 newPos = Vector2.Lerp (currentPosition, posNew, Time.deltaTime * speed);
