@@ -47,7 +47,7 @@ namespace Tests
             Load("Menu");
             Do("wait 0.5");
             Assert.Equal("menu_background", Find<Image>("Background").sprite.name);
-            for (int i = 1; i <= 8; i++)
+            for (int i = 1; i <= GameSettings.miniGameCount; i++)
             {
                 Assert.Equal("level_" + i, Find<Image>("Level" + i).sprite.name);
                 Assert.Equal(i == 6 || i == 7, Shown("Lock" + i));
@@ -177,7 +177,7 @@ namespace Tests
         public void TheChooserShowsTheProfilesCentredAndATapMakesOneCurrent()
         {
             Data.addUserProfile();
-            for (int level = 1; level <= 8; level++)
+            for (int level = 1; level <= GameSettings.miniGameCount; level++)
             {
                 Data.unlockLevel(level);
             }

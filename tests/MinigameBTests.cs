@@ -6,7 +6,6 @@ using Assets.Scripts.Minigames.Profile;
 using Assets.Scripts.Minigames.Symbols;
 using Assets.Scripts.Minigames.SymbolsBoard.SymbolButton;
 using Assets.Scripts.Utils;
-using Example;
 using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.UI;

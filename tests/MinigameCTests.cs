@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Assets.Scripts.Minigames.MinigamesController;
 using Assets.Scripts.Minigames.Profile;
 using Assets.Scripts.Minigames.SymbolsBoard;
 using Example;

@@ -1,6 +1,5 @@
 // The build's settings asset (Resources "BuildConfigAsset"): level types, extra buttons, links, the Countly host and the menu's art.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Example
 {

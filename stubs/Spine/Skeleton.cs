@@ -7,14 +7,11 @@ namespace Spine
     {
         public Skeleton(SkeletonData data)
         {
-            Data = data;
             foreach (SlotData slotData in data.Slots)
             {
                 Slots.Add(new Slot(slotData));
             }
         }
-
-        internal SkeletonData Data { get; }
 
         /// <summary>One slot per slot of the data, in draw order.</summary>
         public List<Slot> Slots { get; } = new List<Slot>();

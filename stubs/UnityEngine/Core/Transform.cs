@@ -1,12 +1,11 @@
 // Stand-in for UnityEngine.Transform and RectTransform: a real hierarchy with local/world position, rotation and scale.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Hosting;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Vector3 _localPosition;
         private Quaternion _localRotation = Quaternion.identity;
@@ -58,7 +57,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return _parent; }
-            set { SetParent(value); }
         }
 
         public int childCount
@@ -139,11 +137,6 @@ namespace UnityEngine
         public void SetAsFirstSibling()
         {
             SetSiblingIndex(0);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _children.ToArray().GetEnumerator();
         }
     }
 

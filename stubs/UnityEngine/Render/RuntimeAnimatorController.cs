@@ -1,8 +1,8 @@
-// Stand-in for UnityEngine's RuntimeAnimatorController (the clips of a controller, filled by the host).
+// Stand-in for UnityEngine's RuntimeAnimatorController (the clips of a controller).
 namespace UnityEngine
 {
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+        public AnimationClip[] animationClips { get; } = new AnimationClip[0];
     }
 }

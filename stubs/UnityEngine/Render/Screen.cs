@@ -1,10 +1,10 @@
-// Stand-in for UnityEngine's Screen (the window size in pixels, set by the host).
+// Stand-in for UnityEngine's Screen (the window size in pixels).
 namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 1024;
+        public static int width { get; } = 1024;
 
-        public static int height { get; set; } = 768;
+        public static int height { get; } = 768;
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
 
-        public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
+        public Color color { get; set; } = Color.white;
 
         public override Bounds bounds
         {
@@ -13,7 +13,7 @@ namespace UnityEngine
             {
                 if (sprite == null)
                 {
-                    return new Bounds(transform.position, new Vector3(0f, 0f, 0f));
+                    return new Bounds(transform.position, Vector3.zero);
                 }
                 Bounds local = sprite.bounds;
                 float minX = float.MaxValue, minY = float.MaxValue, minZ = float.MaxValue;

@@ -453,20 +453,19 @@ namespace UnityEngine.Hosting
             c.gameObject._components.Remove(c);
         }
 
-        private static object Send(MonoBehaviour b, string message, params object[] args)
+        private static object Send(MonoBehaviour b, string message)
         {
             Type type = b.GetType();
             string key = type.FullName + "." + message;
             if (!_messages.TryGetValue(key, out MethodInfo method))
             {
-                Type[] types = Array.ConvertAll(args, a => a.GetType());
                 for (Type t = type; method == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
                 {
-                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, types, null);
+                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 }
                 _messages[key] = method;
             }
-            return method == null ? null : Call(b, method, args);
+            return method == null ? null : Call(b, method, null);
         }
 
         internal static object Call(MonoBehaviour b, MethodInfo method, object[] args)
